@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Places a single firepit at the room centre, then adds a spawner.
+/// </summary>
+public class BrazierRoom : RenderRoom
+{
+	public BrazierRoom (WorldModel world, GameObject parent)
+                : base(world, parent)
+                {
+                    //set constraints
+                    //A room needs no constraints to be valid
+                    
+                    //set steering
+					core = false;
+                }
+
+	public override void renderRoom(WorldRoom aRoom)
+	{
+		base.renderRoom(aRoom);
+		
+		//fetch from disk
+		GameObject skel = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
+														world.environment.name + 
+														"/Lanterns/firepit");
+		// The half-unit offset moves the firepit from the centre grid point into the middle of a
+		// cell.
+		skel.transform.Translate(	room.center.x + 0.5f,
+																0,
+																-(room.center.y + 0.5f));
+		skel.transform.parent = parent.transform;
+		skel.transform.Rotate(Vector3.up, ParkMiller.getInstance().uniform() * 360);	//rotate randomly
+		// Registering the firepit as a gap keeps later props and spawns away from it.
+		aRoom.gaps.Add(skel.transform.position, 0.75f);
+		
+		//spawners
+		addSpawner();
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class IsHitCondition : Node {
+	public IsHitCondition() {
+
+	}
+
+	public override int run(Blackboard blackboard) {
+		// Succeeds only while the behaviour reports a fresh hit.
+		if (blackboard.behaviour.getJustHit()) {
+			return 1;
+		}
+		return 0;
+	}
+}

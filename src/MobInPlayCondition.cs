@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class MobInPlayCondition : Node {
+	private Mob mob;
+
+	public MobInPlayCondition() {
+
+	}
+
+	public override int run(Blackboard blackboard) {
+		if (mob == null) {
+			mob = blackboard.parent.GetComponent<Mob>();
+		}
+
+		// Succeeds only while the mob is in play.
+		if (mob.inPlay) {
+			return 1;
+		}
+
+		return 0;
+	}
+}

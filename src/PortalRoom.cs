@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class PortalRoom : RenderRoom 
+{
+	
+
+	public PortalRoom(WorldModel world, GameObject parent)
+		: base(world,parent)
+	{
+		this.minInstances=1;
+		this.maxInstances=1;
+		this.exit=false;
+		this.exitOnly=false;
+		this.center=true;
+		this.centerOnly=true;
+	}
+	
+	public override void renderRoom(WorldRoom aRoom)
+	{
+		base.renderRoom(aRoom);
+		
+		
+		//add a sticky slop patch
+		Vector3 pos=aRoom.getNextPosition(100);
+		// A zero vector means no free position was found, so the slop is skipped.
+		if(pos.magnitude>0)
+		{
+			// Picks one of eight slop variants, 0 to 7.
+			int nSlop=(int)Mathf.Floor((ParkMiller.getInstance().uniform())*8);
+			GameObject slop=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/"+world.environment.name+"/Cell/slop_"+nSlop);
+			slop.transform.parent=parent.transform;
+			slop.transform.position=pos;
+			slop.transform.Rotate(Vector3.up,ParkMiller.n()*360f);
+			// Color is a value type, so alpha is set on a copy and written back.
+			Color col=slop.transform.Find("slop").gameObject.renderer.material.color;
+			col.a=0.75f;
+			slop.transform.Find("slop").gameObject.renderer.material.color=col;
+		}
+		
+	
+			GameObject portal=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/master_portal");
+			portal.transform.parent=parent.transform;
+			portal.transform.Translate(room.bounds.x+room.bounds.width*0.5f,0f,-(room.bounds.y+room.bounds.height*0.5f));
+			// Rotates by a whole number of quarter turns, 90 to 360 degrees, so the portal stays
+			// grid-aligned.
+			portal.transform.Rotate(Vector3.up,Mathf.Ceil(ParkMiller.getInstance().uniform()*4)*90f);
+			// A 4-unit gap keeps later placements clear of the portal.
+			room.gaps.Add(portal.transform.position,4f);
+		
+		
+		//add a couple of dead bodies on the floor
+		if(!_TinyKeepMain.isMobile())
+		{
+		// Zero or one body, since floor of a value below 2 is 0 or 1.
+		for(int nBodies=Mathf.FloorToInt(ParkMiller.n()*2),n=0;n<nBodies;n++)
+		{
+			GameObject body=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/"+world.environment.name+"/Cell/dead_skeleton");
+			// One-unit margin from each wall; room y maps to negative world z.
+			body.transform.Translate(room.bounds.x+1+
+				ParkMiller.getInstance().uniform()*(room.bounds.width-2),1f,
+				-(room.bounds.y+1f+ParkMiller.getInstance().uniform()*(room.bounds.height-2)));
+			body.transform.parent=parent.transform;
+			body.transform.Rotate(Vector3.forward,ParkMiller.getInstance().uniform()*360f);
+			body.transform.Rotate(Vector3.up,ParkMiller.getInstance().uniform()*360f);
+		}
+		}
+		
+		// Bones only where the environment allows them, at quality level 1 or above, off mobile.
+		if(world.environment.addBones 
+			&&QualitySettings.GetQualityLevel()>=1
+			&&!_TinyKeepMain.isMobile())
+		{
+		for(int nBones=Mathf.FloorToInt(ParkMiller.getInstance().uniform()*20),n=0;n<nBones;n++)
+		{
+		// Bone prefabs are indexed 0 to 15.
+		int nBody=Mathf.FloorToInt(ParkMiller.getInstance().uniform()*16);
+		GameObject body=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/"+world.environment.name+"/Cell/bone_"+nBody);
+		body.transform.Translate(room.bounds.x+1+
+			ParkMiller.getInstance().uniform()*(room.bounds.width-2),1f,
+			-(room.bounds.y+1f+ParkMiller.getInstance().uniform()*(room.bounds.height-2)));
+		body.transform.parent=parent.transform;
+		body.transform.Rotate(Vector3.forward,ParkMiller.getInstance().uniform()*360f);
+		body.transform.Rotate(Vector3.up,ParkMiller.getInstance().uniform()*360f);
+		}
+		}
+		
+		//add a spawner which will only spawn the portal guardian
+		AllSpawner spawn=(AllSpawner)addSpawner();
+		GameObject guard=spawn.spawnMob(new Vector3(room.bounds.x+room.bounds.width*0.5f,0f,-(room.bounds.y+room.bounds.height*0.5f)),"demon_guardian","guardian_claws",null,true);
+		// Moves the guardian off centre along the portal's own axes after spawning; the offset is
+		// 0.99 forward and about 0.25 right.
+		guard.transform.position=portal.transform.position+(portal.transform.forward*3f
+			+portal.transform.right*0.75f)*0.33f;
+	}
+}

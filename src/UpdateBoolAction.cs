@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class UpdateBoolAction : Node {
+	public string fieldName;
+	public bool fieldValue;
+
+	public UpdateBoolAction() {
+
+	}
+
+	public override int run(Blackboard blackboard) {
+		// Stores the value boxed; read it back with a bool cast.
+		blackboard.things[fieldName] = fieldValue;
+
+		return 1;
+	}
+}
