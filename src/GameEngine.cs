@@ -387,7 +387,7 @@ public class GameEngine : MonoBehaviour
 
 	private void cutsceneFinishedHandler(params object[] args)
 	{
-		gui.game.hud.toggleClosePrompt(false);
+		gui.game.hud.toggleClosePrompt(false, 0);
 		level.introCutscene = null;
 		gui.game.temporaryBlackout(2.5f);
 		// Music starts 1.5 seconds after gameplay begins.

@@ -2,7 +2,6 @@ using pumpkin.events;
 using pumpkin.display;
 using System.Collections.Generic;
 using pumpkin.text;
-using EZBoard.FontManagement;
 using UnityEngine;
 using System.Collections;
 

@@ -71,10 +71,10 @@ public class MobRagdollController : MonoBehaviour {
                     item.collider.isTrigger = false;
                 }
                 if (item.collider is BoxCollider) {
-                    ((item.collider as BoxCollider).center = (ragdollItem.collider as BoxCollider).center);
-                    ((item.collider as BoxCollider).size = (ragdollItem.collider as BoxCollider).size);
+                    (item.collider as BoxCollider).center = (ragdollItem.collider as BoxCollider).center;
+                    (item.collider as BoxCollider).size = (ragdollItem.collider as BoxCollider).size;
                 } else if (item.collider is MeshCollider) {
-                    ((item.collider as MeshCollider).sharedMesh = (ragdollItem.collider as MeshCollider).sharedMesh);
+                    (item.collider as MeshCollider).sharedMesh = (ragdollItem.collider as MeshCollider).sharedMesh;
                     (item.collider as MeshCollider).convex = (ragdollItem.collider as MeshCollider).convex;
                 }
 
@@ -140,16 +140,16 @@ public class MobRagdollController : MonoBehaviour {
                 go.AddComponent(other.collider.GetType());
 
                 if (go.collider is BoxCollider) {
-                    ((go.collider as BoxCollider).center = (other.collider as BoxCollider).center);
-                    ((go.collider as BoxCollider).size = (other.collider as BoxCollider).size);
+                    (go.collider as BoxCollider).center = (other.collider as BoxCollider).center;
+                    (go.collider as BoxCollider).size = (other.collider as BoxCollider).size;
                 } else if (go.collider is SphereCollider) {
-                    ((go.collider as SphereCollider).center = (other.collider as SphereCollider).center);
-                    ((go.collider as SphereCollider).radius = (other.collider as SphereCollider).radius);
+                    (go.collider as SphereCollider).center = (other.collider as SphereCollider).center;
+                    (go.collider as SphereCollider).radius = (other.collider as SphereCollider).radius;
                 } else if (go.collider is CapsuleCollider) {
-                    ((go.collider as CapsuleCollider).center = (other.collider as CapsuleCollider).center);
-                    ((go.collider as CapsuleCollider).radius = (other.collider as CapsuleCollider).radius);
-                    ((go.collider as CapsuleCollider).height = (other.collider as CapsuleCollider).height);
-                    ((go.collider as CapsuleCollider).direction = (other.collider as CapsuleCollider).direction);
+                    (go.collider as CapsuleCollider).center = (other.collider as CapsuleCollider).center;
+                    (go.collider as CapsuleCollider).radius = (other.collider as CapsuleCollider).radius;
+                    (go.collider as CapsuleCollider).height = (other.collider as CapsuleCollider).height;
+                    (go.collider as CapsuleCollider).direction = (other.collider as CapsuleCollider).direction;
                 }
             }
 

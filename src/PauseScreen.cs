@@ -173,7 +173,7 @@ public class PauseScreen
 		quitTinyKeepButton.soundPath = "gui_pause_enter_stereo";
 
 		menuSubtitle = new TitleScreenMenuSubtitle (asset.getChildByName<MovieClip>("pauseMenuSubtitle"));
-		menuSubtitle.showText (Strings.PAUSE_LINE_1, Strings.PAUSE_LINE_2);
+		menuSubtitle.showText (Strings.PAUSE_LINE_1, Strings.PAUSE_LINE_2, 0);
 		menuSubtitle.asset.mouseEnabled = menuSubtitle.asset.mouseChildrenEnabled = false;
 
 		asset.addEventListener (CEvent.ENTER_FRAME, enterFrameHandler);
@@ -289,7 +289,7 @@ public class PauseScreen
 		isAnimating = true;
 
 		Tween.to (blackout, 0.4f, "alpha", 0f);
-		menuSubtitle.hideText (delay: 0.25f);
+		menuSubtitle.hideText (0.25f);
 		Tween.to (pauseMenuButtons, 0.4f, "delay", 0f, "alpha", 0f);
 		Tween.to (pauseConfirm, 0.4f, "delay", 0f, "alpha", 0f);
 		Tween.to (pauseOptions.asset, 0.4f, "delay", 0f, "alpha", 0f);

@@ -36,7 +36,7 @@ public class TitleScreenDungeonLoader
     ProgressTracker.getInstance().progressSignal.remove( this.progressHandler );
   }
 
-  private void progressHandler( params Object[] args )
+  private void progressHandler( params object[] args )
   {
     var progress = (float)args[0];
 

@@ -75,12 +75,11 @@ public class WakeUpCutscene : Cutscene {
 	}
 	
 	/// <summary>
-	/// Unlike the base, tweens keep running here; the view is handed off to the GUI instead.
+	/// Unlike the base, tweens keep running here.
 	/// </summary>
 	protected override IEnumerator commitSkip(){
 		skipped = true;
 		
-		gui.activateCutsceneOutsideView();
 		avatar.GetComponent<MobRagdollController>().mobCollider.collider.isTrigger = false;
 		
 		SoundPlayer.AutomateVolume(0f, 2f, "intro_cutscene");

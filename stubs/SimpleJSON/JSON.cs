@@ -1,0 +1,12 @@
+// Stand-in for the SimpleJSON library: JSON.Parse, handing the text on to System.Text.Json.
+using System.Text.Json;
+
+namespace SimpleJSON {
+	public static class JSON {
+		public static JSONNode Parse(string text) {
+			using (JsonDocument document = JsonDocument.Parse(text)) {
+				return new JSONNode(document.RootElement.Clone());
+			}
+		}
+	}
+}

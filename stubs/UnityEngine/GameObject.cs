@@ -1,0 +1,124 @@
+// Stand-in for the Unity engine (UnityEngine): GameObject (components, activity, tags, layers, lookup).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public sealed class GameObject : Object {
+		internal readonly List<Component> comps = new List<Component>();
+		internal bool inScene, keep, placeholder, selfActive = true;
+		Transform tr;
+		public string tag = "Untagged";
+		public int layer;
+		public bool isStatic;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name, params Type[] types) : this(name, true) { foreach (Type t in types) AddComponent(t); }
+		internal GameObject(string name, bool scene) {
+			this.name = name;
+			tr = new Transform();
+			tr.go = this;
+			comps.Add(tr);
+			if (scene) Scene.register(this);
+		}
+
+		public GameObject gameObject { get { return this; } }
+		public Transform transform { get { return tr; } }
+		public bool activeSelf { get { return selfActive; } }
+		public bool activeInHierarchy { get { return inScene && selfActive && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		internal bool live { get { return !destroyed && activeInHierarchy; } }
+		public bool CompareTag(string t) { return tag == t; }
+
+		public void SetActive(bool value) {
+			if (selfActive == value) return;
+			bool was = activeInHierarchy;
+			if (!value) Scene.deactivating(this);
+			selfActive = value;
+			if (!was && activeInHierarchy) Scene.activated(this);
+		}
+		public void SetActiveRecursively(bool value) {
+			foreach (Transform t in tr.all()) t.gameObject.SetActive(value);
+		}
+
+		public Component AddComponent(Type t) {
+			Component c = (Component)Activator.CreateInstance(t);
+			c.go = this;
+			comps.Add(c);
+			if (c is MonoBehaviour mb && live) Scene.awake(mb);
+			return c;
+		}
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(string t) { return AddComponent(Scene.typeByName(t)); }
+
+		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
+		public T GetComponent<T>() { foreach (Component c in comps) if (c is T x && !c.destroyed) return x; return default(T); }
+		public Component GetComponent(string t) { foreach (Component c in comps) if (c.GetType().Name == t && !c.destroyed) return c; return null; }
+		public Component[] GetComponents(Type t) { return comps.FindAll(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
+		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in comps) if (c is T x && !c.destroyed) l.Add(x); return l.ToArray(); }
+		public T GetComponentInChildren<T>() {
+			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy || !t.gameObject.inScene) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+			return default(T);
+		}
+		public Component GetComponentInChildren(Type type) {
+			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy || !t.gameObject.inScene) { Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
+			return null;
+		}
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool inactive) {
+			List<T> l = new List<T>();
+			foreach (Transform t in tr.all()) if (inactive || t.gameObject.activeInHierarchy || !t.gameObject.inScene) l.AddRange(t.gameObject.GetComponents<T>());
+			return l.ToArray();
+		}
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool inactive) {
+			List<Component> l = new List<Component>();
+			foreach (Transform t in tr.all()) if (inactive || t.gameObject.activeInHierarchy || !t.gameObject.inScene) l.AddRange(t.gameObject.GetComponents(type));
+			return l.ToArray();
+		}
+		public T GetComponentInParent<T>() {
+			for (Transform t = tr; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+			return default(T);
+		}
+
+		public void SendMessage(string m) { SendMessage(m, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string m, object v) { SendMessage(m, v, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string m, object v, SendMessageOptions o) {
+			bool found = false;
+			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour mb && Scene.hasMethod(mb, m)) { found = true; Scene.callMethod(mb, m, v); }
+			if (!found && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + m + " has no receiver!");
+		}
+		public void BroadcastMessage(string m) { BroadcastMessage(m, null); }
+		public void BroadcastMessage(string m, object v) {
+			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
+		}
+
+		public static GameObject Find(string name) {
+			string first = name, rest = null;
+			if (name.StartsWith("/")) name = name.Substring(1);
+			int i = name.IndexOf('/');
+			if (i >= 0) { first = name.Substring(0, i); rest = name.Substring(i + 1); } else first = name;
+			foreach (GameObject g in Scene.objects) {
+				if (g.name != first || !g.activeInHierarchy || g.destroyed) continue;
+				if (rest == null) return g;
+				Transform t = g.transform.Find(rest);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { foreach (GameObject g in Scene.objects) if (g.tag == tag && g.activeInHierarchy && !g.destroyed) return g; return null; }
+		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Scene.objects.FindAll(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray(); }
+
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Light light { get { return GetComponent<Light>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+	}
+}
