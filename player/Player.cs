@@ -21,7 +21,7 @@ public static class Player {
 			Host.Run(seconds);
 		} else if (line.StartsWith("type ")) {
 			type(line.Substring(5));
-		} else if (line.Length > 0 && !char.IsDigit(line[0]) && Enum.TryParse(line, out key)) {
+		} else if (Enum.TryParse(line, out key) && Enum.IsDefined(key) && !char.IsDigit(line[0])) {
 			Host.PressKey(key);
 			Host.Frame();
 		} else {

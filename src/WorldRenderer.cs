@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Builds the scene for a generated world under its own "Static Dungeon Container": floors and
+/// Builds the scene for a generated world under the "Static Dungeon Container": floors and
 /// corridor waypoints, walls, doors and the entrance and exit, the level's rooms, traps and junk.
 /// Then it links the waypoints and reports through worldRenderCompleteSignal.
 /// </summary>
@@ -22,9 +22,8 @@ public class WorldRenderer : MonoBehaviour {
 	/// Removes everything the last render built.
 	/// </summary>
 	public void clear() {
-		if(parent != null) {
-			Destroy(parent);
-			parent = null;
+		foreach(Transform child in GameObject.Find(GameObjects.STATIC).transform) {
+			Destroy(child.gameObject);
 		}
 		GetComponent<GameState>().allWaypoints.Clear();
 	}
@@ -38,8 +37,7 @@ public class WorldRenderer : MonoBehaviour {
 		world.environment = level.environment;
 		RenderSettings.ambientLight = WorldEnvironment.AMBIENT[level.lightingIndex];
 
-		parent = new GameObject(GameObjects.STATIC);
-		parent.transform.parent = transform;
+		parent = GameObject.Find(GameObjects.STATIC);
 
 		FloorRenderer floorRenderer = new FloorRenderer(world, parent, level);
 		yield return CR.getInstance().startCoroutine(floorRenderer.renderFloors);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using pumpkin.display;
 using pumpkin.events;
+using pumpkin.text;
 using Xunit;
 
 public class GuiTests {
@@ -9,7 +10,7 @@ public class GuiTests {
 	public GuiTests() {
 		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
 		Host.Reset();
-		new GameObject("Main Camera");
+		new GameObject("Main Camera").AddComponent<MovieClipOverlayCameraBehaviour>();
 	}
 
 	// Presses and releases the mouse on a clip as the player's "click" does; the events bubble up.
@@ -35,5 +36,14 @@ public class GuiTests {
 		click(forward.asset.getChildByName<MovieClip>("hitBox"));
 		Assert.Equal(0, selector.currentValue);
 		Assert.Equal(new object[] { 2, 0 }, heard);
+	}
+
+	[Fact]
+	public void ALetterFadesInWhileTheGameIsFrozen() {
+		Letter letter = new Letter(new MovieClip("_TinyKeep/Flash/Bin/TinyKeepUI.swf", "LetterAsset"));
+		Time.timeScale = 0;
+		letter.show("Dear Ann");
+		Host.Run(0.5f);
+		Assert.Equal(1f, letter.asset.getChildByName<TextField>("letterCopy").alpha);
 	}
 }

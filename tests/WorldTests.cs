@@ -45,6 +45,7 @@ public class WorldTests {
 		gameWorld.AddComponent<GameState>();
 		gameWorld.AddComponent<WorldRenderer>();
 		new GameObject("Floor Collider");
+		new GameObject(GameObjects.STATIC);
 		StringWriter log = new StringWriter();
 		TextWriter stdout = Console.Out;
 		Console.SetOut(log);

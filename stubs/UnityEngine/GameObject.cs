@@ -9,11 +9,9 @@ namespace UnityEngine {
 		Transform tr;
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] types) : this(name, true) { foreach (Type t in types) AddComponent(t); }
 		internal GameObject(string name, bool scene) {
 			this.name = name;
 			tr = new Transform();
@@ -28,7 +26,6 @@ namespace UnityEngine {
 		public bool activeInHierarchy { get { return inScene && selfActive && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool live { get { return !destroyed && activeInHierarchy; } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (selfActive == value) return;
@@ -36,9 +33,6 @@ namespace UnityEngine {
 			if (!value) Scene.deactivating(this);
 			selfActive = value;
 			if (!was && activeInHierarchy) Scene.activated(this);
-		}
-		public void SetActiveRecursively(bool value) {
-			foreach (Transform t in tr.all()) t.gameObject.SetActive(value);
 		}
 
 		public Component AddComponent(Type t) {
@@ -49,48 +43,20 @@ namespace UnityEngine {
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string t) { return AddComponent(Scene.typeByName(t)); }
 
 		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() { foreach (Component c in comps) if (c is T x && !c.destroyed) return x; return default(T); }
 		public Component GetComponent(string t) { foreach (Component c in comps) if (c.GetType().Name == t && !c.destroyed) return c; return null; }
-		public Component[] GetComponents(Type t) { return comps.FindAll(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in comps) if (c is T x && !c.destroyed) l.Add(x); return l.ToArray(); }
 		public T GetComponentInChildren<T>() {
 			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy || !t.gameObject.inScene) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
-		}
-		public Component GetComponentInChildren(Type type) {
-			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy || !t.gameObject.inScene) { Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
-			return null;
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool inactive) {
 			List<T> l = new List<T>();
 			foreach (Transform t in tr.all()) if (inactive || t.gameObject.activeInHierarchy || !t.gameObject.inScene) l.AddRange(t.gameObject.GetComponents<T>());
 			return l.ToArray();
-		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool inactive) {
-			List<Component> l = new List<Component>();
-			foreach (Transform t in tr.all()) if (inactive || t.gameObject.activeInHierarchy || !t.gameObject.inScene) l.AddRange(t.gameObject.GetComponents(type));
-			return l.ToArray();
-		}
-		public T GetComponentInParent<T>() {
-			for (Transform t = tr; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
-		}
-
-		public void SendMessage(string m) { SendMessage(m, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string m, object v) { SendMessage(m, v, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string m, object v, SendMessageOptions o) {
-			bool found = false;
-			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour mb && Scene.hasMethod(mb, m)) { found = true; Scene.callMethod(mb, m, v); }
-			if (!found && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + m + " has no receiver!");
-		}
-		public void BroadcastMessage(string m) { BroadcastMessage(m, null); }
-		public void BroadcastMessage(string m, object v) {
-			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static GameObject Find(string name) {
@@ -107,7 +73,6 @@ namespace UnityEngine {
 			return null;
 		}
 		public static GameObject FindWithTag(string tag) { foreach (GameObject g in Scene.objects) if (g.tag == tag && g.activeInHierarchy && !g.destroyed) return g; return null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Scene.objects.FindAll(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray(); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Input (keys pressed by the host, no mouse motion, no pad, no touches), Touch.
+// A key pressed by Host.PressKey is down for one frame, then up the frame after.
 using System;
 using System.Collections.Generic;
 
@@ -6,9 +7,7 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch {
 		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public int tapCount;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -16,11 +15,8 @@ namespace UnityEngine {
 		static HashSet<KeyCode> queued = new HashSet<KeyCode>(), now = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
 		public static Vector3 mousePosition = Vector3.zero;
 		public static string inputString = "";
-		public static bool multiTouchEnabled = true;
-		public static Vector3 acceleration = Vector3.zero;
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int i) { throw new IndexOutOfRangeException(); }
 		internal static void reset() { queued.Clear(); now.Clear(); before.Clear(); inputString = ""; mousePosition = Vector3.zero; }
 		internal static void press(KeyCode k) { queued.Add(k); }
 		internal static void update() {
@@ -47,9 +43,6 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
-		public static bool GetButton(string name) { return false; }
-		public static bool GetButtonDown(string name) { return false; }
-		public static bool GetButtonUp(string name) { return false; }
 		public static bool anyKey { get { return now.Count > 0; } }
 		public static bool anyKeyDown { get { foreach (KeyCode k in now) if (!before.Contains(k)) return true; return false; } }
 
@@ -63,7 +56,6 @@ namespace UnityEngine {
 		}
 		public static float GetAxis(string name) { return GetAxisRaw(name); }
 		public static string[] GetJoystickNames() { return new string[0]; }
-		public static void ResetInputAxes() { now.Clear(); before.Clear(); }
 
 		static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode> {
 			{ "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow },

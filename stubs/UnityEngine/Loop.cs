@@ -23,7 +23,9 @@ namespace UnityEngine {
 			Input.reset();
 			Random.reset();
 			QuitRequested = false;
-			Application.reset();
+			QualitySettings.reset();
+			AudioListener.volume = 1;
+			RenderSettings.reset();
 			PlayerPrefs.load();
 			Resources.reset();
 			Screen.reset();
@@ -35,27 +37,25 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float time, deltaTime, realtimeSinceStartup, unscaledTime, unscaledDeltaTime, timeSinceLevelLoad, fixedTime;
-		public static float fixedDeltaTime = 0.02f, maximumDeltaTime = 0.333333343f;
+		public static float time, deltaTime, realtimeSinceStartup;
+		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
-		public static int frameCount;
+		internal static int frameCount;
+		internal static float fixedTime;
 		static double clock, realClock;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		internal static void reset() {
-			time = deltaTime = realtimeSinceStartup = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = fixedTime = 0;
+			time = deltaTime = realtimeSinceStartup = fixedTime = 0;
 			clock = realClock = 0;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1;
 			frameCount = 0;
 		}
 		internal static void advance() {
-			unscaledDeltaTime = 1f / 60;
-			deltaTime = unscaledDeltaTime * timeScale;
+			deltaTime = 1f / 60 * timeScale;
 			clock += 1.0 / 60 * timeScale;
 			realClock += 1.0 / 60;
 			time = (float)clock;
-			timeSinceLevelLoad += deltaTime;
-			unscaledTime = realtimeSinceStartup = (float)realClock;
+			realtimeSinceStartup = (float)realClock;
 			frameCount++;
 		}
 	}
@@ -65,22 +65,19 @@ namespace UnityEngine {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction {
 		internal static readonly List<Coroutine> all = new List<Coroutine>();
 		internal MonoBehaviour owner;
 		internal IEnumerator root;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal float resumeAt;
 		internal Coroutine waitOn;
 		internal int steppedFrame = -1;
 
-		internal static Coroutine start(MonoBehaviour owner, IEnumerator e, string method) {
-			Coroutine c = new Coroutine { owner = owner, root = e, method = method };
+		internal static Coroutine start(MonoBehaviour owner, IEnumerator e) {
+			Coroutine c = new Coroutine { owner = owner, root = e };
 			if (e == null) { c.done = true; return c; }
 			c.stack.Push(e);
 			all.Add(c);
@@ -146,7 +143,6 @@ namespace UnityEngine {
 			methods[key] = m;
 			return m;
 		}
-		internal static bool hasMethod(MonoBehaviour mb, string name) { return find(mb.GetType(), name) != null; }
 		internal static object callMethod(MonoBehaviour mb, string name, object arg) {
 			MethodInfo m = find(mb.GetType(), name);
 			if (m == null) return null;
@@ -181,11 +177,6 @@ namespace UnityEngine {
 					}
 		}
 
-		internal static Type typeByName(string n) {
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) { Type t = a.GetType(n) ?? a.GetType("UnityEngine." + n); if (t != null) return t; }
-			return null;
-		}
-
 		internal static List<Object> findAll(Type t) {
 			List<Object> l = new List<Object>();
 			foreach (GameObject g in objects) {
@@ -206,8 +197,8 @@ namespace UnityEngine {
 			if (o is GameObject g) kill(g, true);
 			else if (o is Component c) {
 				if (c is Transform) return;
-				if (c is MonoBehaviour mb && mb.awoken && c.go.live) {
-					if (mb.enabled) call(mb, "OnDisable");
+				if (c is MonoBehaviour mb && mb.awoken) {
+					if (mb.enabled && c.go.live) call(mb, "OnDisable");
 					call(mb, "OnDestroy");
 				}
 				c.destroyed = true;
@@ -221,8 +212,8 @@ namespace UnityEngine {
 			if (callbacks)
 				foreach (Transform t in all)
 					foreach (Component c in t.gameObject.comps.ToArray())
-						if (c is MonoBehaviour mb && mb.awoken && !c.destroyed && t.gameObject.live) {
-							if (mb.enabled) call(mb, "OnDisable");
+						if (c is MonoBehaviour mb && mb.awoken && !c.destroyed) {
+							if (mb.enabled && t.gameObject.live) call(mb, "OnDisable");
 							call(mb, "OnDestroy");
 						}
 			if (g.transform.par != null) g.transform.par.kids.Remove(g.transform);
@@ -237,8 +228,6 @@ namespace UnityEngine {
 		internal static void loadLevel() {
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.par == null && !g.keep) kill(g, true);
 			timed.RemoveAll(p => p.Key.destroyed);
-			Time.timeSinceLevelLoad = 0;
-			Application.loadedLevel = 0;
 			compact();
 			if (Host.SceneBuilder != null) Host.SceneBuilder();
 		}
@@ -279,7 +268,10 @@ namespace UnityEngine {
 				pending.Clear();
 				foreach (Object o in l) destroyNow(o);
 			}
-			if (loadPending) { loadPending = false; loadLevel(); }
+			if (loadPending) {
+				loadPending = false;
+				try { loadLevel(); } catch (Exception ex) { Debug.LogException(ex); }
+			}
 			compact();
 		}
 		// Destroyed objects leave the lists here, once per frame.
@@ -295,9 +287,10 @@ namespace UnityEngine {
 				if (mb.started && !mb.destroyed && mb.enabled && mb.go.live) call(mb, name);
 		}
 
-		internal static Object instantiate(Object original, Transform parent) {
+		// A deep copy of the hierarchy; references into the copied hierarchy point at the copies. Awake runs once it is placed.
+		internal static Object instantiate(Object original, Vector3? position, Quaternion? rotation) {
 			if (original is Component c) {
-				GameObject g = (GameObject)instantiate(c.gameObject, parent);
+				GameObject g = (GameObject)instantiate(c.gameObject, position, rotation);
 				return g.comps[c.gameObject.comps.IndexOf(c)];
 			}
 			if (!(original is GameObject src)) {
@@ -310,7 +303,7 @@ namespace UnityEngine {
 			foreach (Transform t in srcAll) {
 				GameObject s = t.gameObject;
 				GameObject d = new GameObject(s.name, false);
-				d.tag = s.tag; d.layer = s.layer; d.placeholder = s.placeholder; d.selfActive = s.selfActive; d.isStatic = s.isStatic;
+				d.tag = s.tag; d.layer = s.layer; d.placeholder = s.placeholder; d.selfActive = s.selfActive;
 				map[s] = d;
 				map[t] = d.transform;
 				d.transform.localPosition = t.localPosition;
@@ -333,7 +326,7 @@ namespace UnityEngine {
 				if (p.Key is Component sc && !(sc is Transform)) copyFields(sc, (Component)p.Value, map);
 			GameObject root = (GameObject)map[src];
 			root.name = src.name + "(Clone)";
-			if (parent != null) { root.transform.par = parent; parent.kids.Add(root.transform); }
+			if (position != null) { root.transform.localPosition = position.Value; root.transform.localRotation = rotation.Value; }
 			foreach (Transform t in root.transform.all()) register(t.gameObject);
 			if (root.activeInHierarchy) activated(root);
 			return root;
@@ -343,7 +336,6 @@ namespace UnityEngine {
 		}
 		static void copyFields(Component s, Component d, Dictionary<object, object> map) {
 			if (s is Behaviour bs) ((Behaviour)d).setEnabledRaw(bs.enabled);
-			if (s is MonoBehaviour) ((MonoBehaviour)d).useGUILayout = true;
 			for (Type t = s.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(d, remap(f.GetValue(s), map));

@@ -10,8 +10,6 @@ namespace UnityEngine {
 		int id = nextId++;
 		string objName = "";
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags;
-		public int GetInstanceID() { return id; }
 		internal void newId() { id = nextId++; }
 
 		public static bool operator ==(Object a, Object b) {
@@ -28,28 +26,18 @@ namespace UnityEngine {
 		public static void Destroy(Object o) { Scene.destroy(o, 0); }
 		public static void Destroy(Object o, float t) { Scene.destroy(o, t); }
 		public static void DestroyImmediate(Object o) { Scene.destroyNow(o); }
-		public static void DestroyImmediate(Object o, bool allowAssets) { Scene.destroyNow(o); }
-		public static void DestroyObject(Object o) { Scene.destroy(o, 0); }
 		public static void DontDestroyOnLoad(Object o) {
 			GameObject g = o as GameObject ?? (o as Component)?.gameObject;
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
-		public static Object Instantiate(Object original) { return Scene.instantiate(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			Object c = Scene.instantiate(original, null);
-			Transform t = c is GameObject g ? g.transform : c is Component cp ? cp.transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return c;
-		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Scene.instantiate(original, null); }
+		public static Object Instantiate(Object original) { return Scene.instantiate(original, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Scene.instantiate(original, position, rotation); }
 		public static Object FindObjectOfType(Type t) { foreach (Object o in Scene.findAll(t)) return o; return null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type t) { return Scene.findAll(t).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Scene.findAll(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object {
 		internal GameObject go;
@@ -57,24 +45,13 @@ namespace UnityEngine {
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public Component GetComponent(string t) { return go.GetComponent(t); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component[] GetComponents(Type t) { return go.GetComponents(t); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool inactive) { return go.GetComponentsInChildren<T>(inactive); }
-		public Component[] GetComponentsInChildren(Type t) { return go.GetComponentsInChildren(t); }
-		public Component[] GetComponentsInChildren(Type t, bool inactive) { return go.GetComponentsInChildren(t, inactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string m) { go.SendMessage(m); }
-		public void SendMessage(string m, object v) { go.SendMessage(m, v); }
-		public void SendMessage(string m, object v, SendMessageOptions o) { go.SendMessage(m, v, o); }
-		public void BroadcastMessage(string m) { go.BroadcastMessage(m); }
-		public void BroadcastMessage(string m, object v) { go.BroadcastMessage(m, v); }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
 		public Renderer renderer { get { return go.renderer; } }
@@ -98,26 +75,19 @@ namespace UnityEngine {
 			}
 		}
 		internal void setEnabledRaw(bool v) { on = v; }
-		public bool isActiveAndEnabled { get { return on && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		public bool useGUILayout = true;
-		public static void print(object m) { Debug.Log(m); }
 		public void Invoke(string method, float time) { Scene.invokes.Add(new Scene.Invocation { owner = this, method = method, due = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string method, float time, float rate) { Scene.invokes.Add(new Scene.Invocation { owner = this, method = method, due = Time.time + time, rate = rate }); }
 		public void CancelInvoke() { Scene.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string method) { Scene.invokes.RemoveAll(i => i.owner == (object)this && i.method == method); }
 		public bool IsInvoking() { return Scene.invokes.Exists(i => i.owner == (object)this); }
 		public bool IsInvoking(string method) { return Scene.invokes.Exists(i => i.owner == (object)this && i.method == method); }
-		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.start(this, routine, null); }
-		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
-		public Coroutine StartCoroutine(string method, object value) { return Coroutine.start(this, (IEnumerator)Scene.callMethod(this, method, value), method); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.start(this, routine); }
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Coroutine.all) if (c.owner == (object)this && c.root == routine) c.done = true; }
 		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == (object)this) routine.done = true; }
-		public void StopCoroutine(string method) { foreach (Coroutine c in Coroutine.all) if (c.owner == (object)this && c.method == method) c.done = true; }
 		public void StopAllCoroutines() { Coroutine.stopAll(this); }
 	}
 }

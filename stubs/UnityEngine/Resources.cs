@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine {
 	public class TextAsset : Object {
@@ -32,7 +31,7 @@ namespace UnityEngine {
 			foreach (string ext in new[] { ".json", ".txt", ".bytes" })
 				if (File.Exists(b + ext)) {
 					byte[] raw = File.ReadAllBytes(b + ext);
-					return new TextAsset { name = Path.GetFileName(path), raw = raw, content = Encoding.UTF8.GetString(raw) };
+					return new TextAsset { name = Path.GetFileName(path), raw = raw, content = File.ReadAllText(b + ext) };
 				}
 			return null;
 		}
