@@ -52,9 +52,18 @@ public class TitleTests {
 
 	[Fact]
 	public void BeginWritesTheProfile() {
-		menu("click button2", "wait 4", "click textInput", "type Ann", "click beginButton");
+		menu("click button2", "wait 4", "click textInput", "type Ann", "click beginButton", "wait 2.5");
 		Assert.Equal("true", PlayerPrefs.GetString("played"));
 		Assert.Equal("Ann", PlayerPrefs.GetString("name"));
+		// The camera flies out through iTween before the game loads.
+		Assert.True((new Vector3(-0.7f, 0.8f, 0f) - GameObject.Find("Chase Camera").transform.position).magnitude < 0.01f);
+	}
+
+	[Fact]
+	public void ALockedStartLevelKeepsBeginIdle() {
+		menu("click button2", "wait 4", "click levelForwardButton", "click beginButton", "wait 3");
+		Assert.False(PlayerPrefs.HasKey("played"));
+		Assert.Null(GameObject.Find("+Main").GetComponent<GameEngine>());
 	}
 
 	[Fact]
