@@ -525,6 +525,10 @@ public class MobAnimationController : MonoBehaviour {
 		}
 	}
 	
+	private void removeInvincibility() {
+		behaviour.invincible = false;
+	}
+	
 	// Block
 	public void block() {
 		play("block");

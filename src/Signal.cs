@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Synchronous multi-listener event. Listeners run in the order they were added; addOnce
-/// listeners are dropped before their first call.
+/// listeners are dropped before their first call. Adding a listener that is already there does nothing.
 /// </summary>
 public class Signal {
 	
@@ -12,10 +12,11 @@ public class Signal {
 	private List<Listener> onceListeners = new List<Listener>();
 	
 	public void add(Listener listener) {
-		listeners.Add(listener);
+		if (!listeners.Contains(listener)) listeners.Add(listener);
 	}
 	
 	public void addOnce(Listener listener) {
+		if (listeners.Contains(listener)) return;
 		listeners.Add(listener);
 		onceListeners.Add(listener);
 	}

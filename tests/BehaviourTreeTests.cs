@@ -4,6 +4,7 @@ using Xunit;
 public class BehaviourTreeTests {
 	// The scene objects MobBehaviourController.Start looks up, as scene 0 has them.
 	static void Scene() {
+		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
 		Host.Reset();
 		CR.destroy();
 		new GameObject("Chase Camera").AddComponent<Camera>();

@@ -46,4 +46,33 @@ public class GuiTests {
 		Host.Run(0.5f);
 		Assert.Equal(1f, letter.asset.getChildByName<TextField>("letterCopy").alpha);
 	}
+
+	// The Strings fields whose text starts a message (MessageScreen reads a colour or prompt part first).
+	static readonly string[] messageStarts = {
+		"EXIT_UNLOCKED", "OBJECTIVE_1", "FOOD_DROP_2", "FOOD_DROP_1", "SHRINE_EMPTY", "SHRINE_PAID",
+		"BUFF_USE", "LOOT_ACQUIRED", "PRISONER_RELEASED", "PRISONER_USELESS", "LOOT_EMPTY",
+		"MAGGIE_SWORD_STUCK", "TIME_TAKEN", "TIME_TAKEN_2", "MAGGIE_DEAD", "MAGGIE_REVENGE",
+		"CAULDRON_DIP2", "CAULDRON_DIP", "CAULDRON_DESC", "INVASION_COUNTDOWN", "INVASION_BEGUN",
+		"LOOT_KEY", "TUTORIAL_PLUS", "TUTORIAL_MAGGIE_PLUS", "TUTORIAL_PRISON1", "TUTORIAL_PRISON2",
+		"TUTORIAL_MATRIX", "MAGGIE_HURT", "BOSS_DEFEATS", "PRISONER_FOLLOWER", "BLAST_DOOR_GRANT",
+		"BLAST_DOOR_DENY", "PEDESTAL_SWORD_ERROR", "PEDESTAL_SWORD_RELEASED", "ZONE_YOUR",
+		"ZONE_LOCKED_DOOR", "MAGGIE_LOOP", "MAGGIE_STEAL", "MAGGIE_BETRAYAL", "DEATH_NOTES", "WIN_NOTES",
+		"PRISON1_CHAPTER", "PRISON2_CHAPTER", "PRISON3_CHAPTER", "OVERGROWN1_CHAPTER",
+		"OVERGROWN2_CHAPTER", "OVERGROWN3_CHAPTER", "DESOLATION1_CHAPTER", "DESOLATION2_CHAPTER",
+		"HELL1_CHAPTER", "MAGGIE1_CHAPTER", "PRISON4_CHAPTER", "PRISON5_CHAPTER", "PRISON6_CHAPTER",
+		"OVERGROWN4_CHAPTER", "OVERGROWN5_CHAPTER", "OVERGROWN6_CHAPTER", "DESOLATION3_CHAPTER",
+		"DESOLATION4_CHAPTER", "HELL2_CHAPTER", "MAGGIE2_CHAPTER", "SHOP_CHAPTER", "BEDROOM_CHAPTER"
+	};
+
+	[Fact]
+	public void EveryShippedStringThatStartsAMessageCanBePosted() {
+		Strings.populate("en");
+		MessageScreen messages = new MessageScreen(new DisplayObjectContainer());
+		foreach (string field in messageStarts) {
+			object value = typeof(Strings).GetField(field).GetValue(null);
+			foreach (string text in value as List<string> ?? new List<string> { (string)value }) {
+				messages.postMessage(text, 1, 2, 0.5f, false, 0, false, 1);
+			}
+		}
+	}
 }

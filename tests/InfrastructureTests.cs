@@ -8,6 +8,7 @@ using Xunit;
 public class InfrastructureTests {
 	
 	public InfrastructureTests() {
+		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
 		Host.Reset();
 		CR.destroy();
 		Prefabs.destroy();
@@ -17,17 +18,22 @@ public class InfrastructureTests {
 	void hear(params object[] args) { heard++; }
 	
 	[Fact]
-	public void SignalAddOnceHearsOneDispatchAndRemoveTakesANewDelegate() {
+	public void SignalKeepsOneOfARepeatedAddAndAddOnceHearsOneDispatch() {
 		Signal signal = new Signal();
+		signal.addOnce(hear);
 		signal.addOnce(hear);
 		signal.dispatch();
 		signal.dispatch(true);
 		Assert.Equal(1, heard);
 		
 		signal.add(hear);
+		signal.add(hear);
+		signal.dispatch();
+		Assert.Equal(2, heard);
+		
 		signal.remove(hear);
 		signal.dispatch();
-		Assert.Equal(1, heard);
+		Assert.Equal(2, heard);
 	}
 	
 	[Fact]

@@ -4,9 +4,10 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-public class TitleTests {
+public class TitleTests : IDisposable {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "title-" + Guid.NewGuid().ToString("N"));
 	readonly StringWriter log = new StringWriter();
+	readonly TextWriter stdout = Console.Out;
 
 	public TitleTests() {
 		Directory.CreateDirectory(dir);
@@ -15,6 +16,10 @@ public class TitleTests {
 		Paths.CONTINUE = Path.Combine(dir, "continue.dat");
 		Console.SetOut(log);
 		Host.Reset();
+	}
+
+	public void Dispose() {
+		Console.SetOut(stdout);
 	}
 
 	// Launches, skips the intro with a click and waits for the menu, then plays the lines.
