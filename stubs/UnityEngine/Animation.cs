@@ -3,15 +3,12 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	public class AnimationState {
-		public string name;
 		public float speed = 1, time, length;
 		public int layer;
 		public bool enabled;
-		public WrapMode wrapMode;
 		internal int playFrame;
 		public void AddMixingTransform(Transform mix, bool recursive) { }
 		public void RemoveMixingTransform(Transform mix) { }
@@ -19,15 +16,12 @@ namespace UnityEngine {
 
 	public class Animation : Behaviour {
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		public WrapMode wrapMode;
 		public AnimationState this[string name] {
 			get {
-				if (!states.TryGetValue(name, out AnimationState s)) { s = new AnimationState { name = name }; states[name] = s; }
+				if (!states.TryGetValue(name, out AnimationState s)) { s = new AnimationState(); states[name] = s; }
 				return s;
 			}
 		}
-		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.enabled) return true; return false; } }
-		public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
 		// Stops the other states of the same layer, as the default PlayMode does.
 		public bool Play(string name) {
 			AnimationState st = this[name];
@@ -41,7 +35,6 @@ namespace UnityEngine {
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fade) { Play(name); }
 		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q) { Play(name); return this[name]; }
-		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
 		internal bool tick() {
 			if (destroyed) return false;
@@ -52,8 +45,7 @@ namespace UnityEngine {
 				any = true;
 				if (s.playFrame == Time.frameCount) continue;
 				s.time += Time.deltaTime * s.speed;
-				WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-				if ((w == WrapMode.Default || w == WrapMode.Once) && (s.time >= s.length || s.time < 0)) { s.enabled = false; s.time = 0; }
+				if (s.time >= s.length || s.time < 0) { s.enabled = false; s.time = 0; }
 			}
 			return any;
 		}
@@ -73,9 +65,6 @@ namespace UnityEngine {
 	}
 
 	public struct Particle {
-		public Vector3 position, velocity;
-		public float energy, size;
-		public Color color;
 	}
 	public class ParticleEmitter : Component {
 		public bool emit = true;
@@ -85,9 +74,7 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public float startSize = 1, playbackSpeed = 1;
-		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.playing = true; }
-		public void Stop() { playing = false; foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.playing = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine {
 	public static class Application {
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath {
 			get {
 				string d = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
@@ -48,12 +47,9 @@ namespace UnityEngine {
 		static void set(string k, string t, string v) { ensure(); prefs[k] = new[] { t, v }; Save(); }
 		static string get(string k, string t) { ensure(); return prefs.TryGetValue(k, out string[] v) && v[0] == t ? v[1] : null; }
 		public static void SetInt(string k, int v) { set(k, "int", v.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string k, float v) { set(k, "float", v.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string k, string v) { set(k, "string", v); }
 		public static int GetInt(string k) { return GetInt(k, 0); }
 		public static int GetInt(string k, int d) { string v = get(k, "int"); return v == null ? d : int.Parse(v, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string k) { return GetFloat(k, 0); }
-		public static float GetFloat(string k, float d) { string v = get(k, "float"); return v == null ? d : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string k) { return GetString(k, ""); }
 		public static string GetString(string k, string d) { return get(k, "string") ?? d; }
 		public static bool HasKey(string k) { ensure(); return prefs.ContainsKey(k); }

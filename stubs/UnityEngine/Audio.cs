@@ -29,19 +29,17 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, pan, dopplerLevel = 1, minDistance = 1, maxDistance = 500, time;
 		public bool loop, mute, playOnAwake = true, bypassEffects, bypassListenerEffects, bypassReverbZones;
-		bool playing, paused;
+		bool playing;
 		double startAt = -1;
 		int playFrame;
-		public bool isPlaying { get { return playing && !paused; } }
-		public void Play() { playing = true; paused = false; time = 0; startAt = -1; playFrame = Time.frameCount; Tick.add(this); }
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; time = 0; startAt = -1; playFrame = Time.frameCount; Tick.add(this); }
 		public void PlayScheduled(double at) { Play(); startAt = at; }
-		public void Stop() { playing = false; paused = false; time = 0; }
-		public void Pause() { paused = true; }
-		public void PlayOneShot(AudioClip c) { }
+		public void Stop() { playing = false; time = 0; }
 		// A clip plays for its length in real time (a blank clip until the next frame), then stops unless it loops.
 		internal bool tick() {
 			if (destroyed || !playing) return false;
-			if (paused || playFrame == Time.frameCount || (startAt >= 0 && AudioSettings.dspTime < startAt)) return true;
+			if (playFrame == Time.frameCount || (startAt >= 0 && AudioSettings.dspTime < startAt)) return true;
 			float len = clip == null ? 0 : clip.length;
 			time += 1f / 60 * Math.Abs(pitch);
 			if (time >= len) {

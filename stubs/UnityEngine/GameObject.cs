@@ -24,7 +24,6 @@ namespace UnityEngine {
 		public Transform transform { get { return tr; } }
 		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy { get { return inScene && selfActive && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool live { get { return !destroyed && activeInHierarchy; } }
 
 		public void SetActive(bool value) {
@@ -44,9 +43,7 @@ namespace UnityEngine {
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() { foreach (Component c in comps) if (c is T x && !c.destroyed) return x; return default(T); }
-		public Component GetComponent(string t) { foreach (Component c in comps) if (c.GetType().Name == t && !c.destroyed) return c; return null; }
 		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in comps) if (c is T x && !c.destroyed) l.Add(x); return l.ToArray(); }
 		public T GetComponentInChildren<T>() {
 			foreach (Transform t in tr.all()) if (t.gameObject.activeInHierarchy || !t.gameObject.inScene) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
@@ -72,8 +69,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { foreach (GameObject g in Scene.objects) if (g.tag == tag && g.activeInHierarchy && !g.destroyed) return g; return null; }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Scene.objects.FindAll(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray(); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -84,6 +79,5 @@ namespace UnityEngine {
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 	}
 }

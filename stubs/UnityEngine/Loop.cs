@@ -14,7 +14,6 @@ namespace UnityEngine {
 			Scene.objects.Clear();
 			Scene.behaviours.Clear();
 			Scene.invokes.Clear();
-			Scene.timed.Clear();
 			Scene.pending.Clear();
 			Scene.loadPending = false;
 			Coroutine.all.Clear();
@@ -69,7 +68,6 @@ namespace UnityEngine {
 	public sealed class Coroutine : YieldInstruction {
 		internal static readonly List<Coroutine> all = new List<Coroutine>();
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal float resumeAt;
@@ -77,7 +75,7 @@ namespace UnityEngine {
 		internal int steppedFrame = -1;
 
 		internal static Coroutine start(MonoBehaviour owner, IEnumerator e) {
-			Coroutine c = new Coroutine { owner = owner, root = e };
+			Coroutine c = new Coroutine { owner = owner };
 			if (e == null) { c.done = true; return c; }
 			c.stack.Push(e);
 			all.Add(c);
@@ -122,11 +120,10 @@ namespace UnityEngine {
 	}
 
 	internal static class Scene {
-		internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public float due; }
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
-		internal static readonly List<KeyValuePair<Object, float>> timed = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Object> pending = new List<Object>();
 		internal static bool loadPending;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -177,19 +174,8 @@ namespace UnityEngine {
 					}
 		}
 
-		internal static List<Object> findAll(Type t) {
-			List<Object> l = new List<Object>();
-			foreach (GameObject g in objects) {
-				if (g.destroyed || !g.activeInHierarchy) continue;
-				if (t.IsInstanceOfType(g)) l.Add(g);
-				foreach (Component c in g.comps) if (t.IsInstanceOfType(c) && !c.destroyed) l.Add(c);
-			}
-			return l;
-		}
-
-		internal static void destroy(Object o, float t) {
+		internal static void destroy(Object o) {
 			if ((object)o == null || o.destroyed) return;
-			if (t > 0) { timed.Add(new KeyValuePair<Object, float>(o, Time.time + t)); return; }
 			if (!o.destroyPending) { o.destroyPending = true; pending.Add(o); }
 		}
 		internal static void destroyNow(Object o) {
@@ -227,7 +213,6 @@ namespace UnityEngine {
 
 		internal static void loadLevel() {
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.par == null && !g.keep) kill(g, true);
-			timed.RemoveAll(p => p.Key.destroyed);
 			compact();
 			if (Host.SceneBuilder != null) Host.SceneBuilder();
 		}
@@ -253,16 +238,14 @@ namespace UnityEngine {
 			each("Update");
 			Coroutine.runDue();
 			foreach (Invocation i in invokes.ToArray()) {
-				if (!invokes.Contains(i) || i.due > Time.time + 1e-5f) continue;
+				if (i.due > Time.time + 1e-5f) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (!i.owner.go.activeInHierarchy) continue;
-				if (i.rate < 0) invokes.Remove(i); else i.due += Math.Max(i.rate, 1e-4f);
+				invokes.Remove(i);
 				callMethod(i.owner, i.method, null);
 			}
 			Tick.run();
 			each("LateUpdate");
-			foreach (KeyValuePair<Object, float> p in timed.ToArray())
-				if (p.Value <= Time.time + 1e-5f) { timed.Remove(p); destroy(p.Key, 0); }
 			while (pending.Count > 0) {
 				Object[] l = pending.ToArray();
 				pending.Clear();

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Object with the engine's null semantics, Component, Behaviour, MonoBehaviour.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -23,19 +22,13 @@ namespace UnityEngine {
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static void Destroy(Object o) { Scene.destroy(o, 0); }
-		public static void Destroy(Object o, float t) { Scene.destroy(o, t); }
-		public static void DestroyImmediate(Object o) { Scene.destroyNow(o); }
+		public static void Destroy(Object o) { Scene.destroy(o); }
 		public static void DontDestroyOnLoad(Object o) {
 			GameObject g = o as GameObject ?? (o as Component)?.gameObject;
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
 		public static Object Instantiate(Object original) { return Scene.instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Scene.instantiate(original, position, rotation); }
-		public static Object FindObjectOfType(Type t) { foreach (Object o in Scene.findAll(t)) return o; return null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type t) { return Scene.findAll(t).ToArray(); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Scene.findAll(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 	}
 
 
@@ -45,23 +38,15 @@ namespace UnityEngine {
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public Component GetComponent(string t) { return go.GetComponent(t); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool inactive) { return go.GetComponentsInChildren<T>(inactive); }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
 		public Renderer renderer { get { return go.renderer; } }
-		public Camera camera { get { return go.camera; } }
 		public Light light { get { return go.light; } }
 		public AudioSource audio { get { return go.audio; } }
 		public Animation animation { get { return go.animation; } }
-		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
-		public GUIText guiText { get { return go.guiText; } }
 	}
 
 	public class Behaviour : Component {
@@ -79,15 +64,8 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		public void Invoke(string method, float time) { Scene.invokes.Add(new Scene.Invocation { owner = this, method = method, due = Time.time + time, rate = -1 }); }
-		public void InvokeRepeating(string method, float time, float rate) { Scene.invokes.Add(new Scene.Invocation { owner = this, method = method, due = Time.time + time, rate = rate }); }
-		public void CancelInvoke() { Scene.invokes.RemoveAll(i => i.owner == (object)this); }
-		public void CancelInvoke(string method) { Scene.invokes.RemoveAll(i => i.owner == (object)this && i.method == method); }
-		public bool IsInvoking() { return Scene.invokes.Exists(i => i.owner == (object)this); }
-		public bool IsInvoking(string method) { return Scene.invokes.Exists(i => i.owner == (object)this && i.method == method); }
+		public void Invoke(string method, float time) { Scene.invokes.Add(new Scene.Invocation { owner = this, method = method, due = Time.time + time }); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.start(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Coroutine.all) if (c.owner == (object)this && c.root == routine) c.done = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == (object)this) routine.done = true; }
 		public void StopAllCoroutines() { Coroutine.stopAll(this); }
 	}
 }

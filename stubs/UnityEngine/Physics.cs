@@ -10,7 +10,6 @@ namespace UnityEngine {
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public bool isKinematic, useGravity = true;
 		public RigidbodyConstraints constraints;
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode m) { if (!isKinematic) velocity += change(f, m); }
 		public void AddForce(float x, float y, float z, ForceMode m) { AddForce(new Vector3(x, y, z), m); }
 		public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode m) { AddForce(f, m); }
@@ -28,37 +27,27 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
-		public bool enabled = true, isTrigger;
+		public bool isTrigger;
 		public PhysicMaterial material;
 		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
-		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class BoxCollider : Collider {
 		public Vector3 center, size = Vector3.one;
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
 	}
 	public class SphereCollider : Collider {
 		public Vector3 center;
 		public float radius = 0.5f;
-		public override Bounds bounds { get { float d = radius * 2 * transform.lossyScale.x; return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d)); } }
 	}
 	public class CapsuleCollider : Collider {
 		public Vector3 center;
 		public float radius = 0.5f, height = 2;
 		public int direction = 1;
-		public override Bounds bounds {
-			get {
-				float d = radius * 2, h = height > d ? height : d;
-				Vector3 s = direction == 0 ? new Vector3(h, d, d) : direction == 1 ? new Vector3(d, h, d) : new Vector3(d, d, h);
-				return new Bounds(transform.TransformPoint(center), Vector3.Scale(s, transform.lossyScale));
-			}
-		}
 	}
 	public class PhysicMaterial : Object { }
 	public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
 	public class Mesh : Object { }
 
-	public struct SoftJointLimit { public float limit; }
+	public struct SoftJointLimit { }
 	public class Joint : Component {
 		public Rigidbody connectedBody;
 		public Vector3 anchor, axis = Vector3.right;
@@ -69,20 +58,17 @@ namespace UnityEngine {
 		public SoftJointLimit lowTwistLimit, highTwistLimit, swing1Limit, swing2Limit;
 	}
 	public class ConfigurableJoint : Joint {
-		public Quaternion targetRotation = Quaternion.identity;
 	}
 
 	public struct RaycastHit {
 		public Vector3 point;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Collision {
 		public Vector3 relativeVelocity;
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 	}
 
 	public static class Physics {
@@ -93,7 +79,6 @@ namespace UnityEngine {
 		public static bool Linecast(Vector3 a, Vector3 b, int mask) { return false; }
 		public static bool SphereCast(Vector3 o, float r, Vector3 d, out RaycastHit hit, float dist, int mask) { hit = new RaycastHit(); return false; }
 		public static bool SphereCast(Ray ray, float r, float dist, int mask) { return false; }
-		public static bool SphereCast(Ray ray, float r, out RaycastHit hit, float dist, int mask) { hit = new RaycastHit(); return false; }
 		public static RaycastHit[] SphereCastAll(Ray ray, float r, float dist, int mask) { return new RaycastHit[0]; }
 		public static RaycastHit[] SphereCastAll(Vector3 o, float r, Vector3 d, float dist, int mask) { return new RaycastHit[0]; }
 		public static Collider[] OverlapSphere(Vector3 p, float r, int mask) { return new Collider[0]; }

@@ -43,9 +43,8 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		Material shared = new Material(), own;
 		public bool enabled = true;
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public Material sharedMaterial { get { return shared; } set { shared = value; own = null; } }
+		public Material sharedMaterial { get { return shared; } }
 		public Material material {
 			get {
 				if (own == null || own.ownedBy != this) {
@@ -56,7 +55,6 @@ namespace UnityEngine {
 				}
 				return own;
 			}
-			set { own = value; if (value != null) value.ownedBy = this; }
 		}
 	}
 

@@ -6,10 +6,7 @@ using System.IO;
 namespace UnityEngine {
 	public class TextAsset : Object {
 		internal string content;
-		internal byte[] raw;
 		public string text { get { return content; } }
-		public byte[] bytes { get { return raw; } }
-		public override string ToString() { return content; }
 	}
 
 	public static class Resources {
@@ -17,7 +14,6 @@ namespace UnityEngine {
 		internal static void reset() { cache.Clear(); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type) {
 			string key = path + "|" + type.Name;
 			if (cache.TryGetValue(key, out Object o)) return o;
@@ -30,8 +26,7 @@ namespace UnityEngine {
 			string b = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			foreach (string ext in new[] { ".json", ".txt", ".bytes" })
 				if (File.Exists(b + ext)) {
-					byte[] raw = File.ReadAllBytes(b + ext);
-					return new TextAsset { name = Path.GetFileName(path), raw = raw, content = File.ReadAllText(b + ext) };
+					return new TextAsset { name = Path.GetFileName(path), content = File.ReadAllText(b + ext) };
 				}
 			return null;
 		}
@@ -60,6 +55,5 @@ namespace UnityEngine {
 			return l.ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-		public static void UnloadAsset(Object o) { }
 	}
 }

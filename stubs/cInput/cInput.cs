@@ -60,13 +60,6 @@ public static class cInput {
 		axes[axis] = new string[] {negativeAction, positiveAction};
 	}
 
-	public static bool GetKey(string action) {
-		foreach (string key in bindings[action]) {
-			if (held(key)) return true;
-		}
-		return false;
-	}
-
 	public static bool GetKeyDown(string action) {
 		foreach (string key in bindings[action]) {
 			if (isAxis(key) ? axisHeld.GetValueOrDefault(key) && !axisWasHeld.GetValueOrDefault(key) : key != NONE && Input.GetKeyDown(keyCode(key))) return true;

@@ -2,8 +2,6 @@
 // No .swf exists here, so a clip made from a symbol is a blank placeholder; a blank accepts any frame number.
 namespace pumpkin.display {
 	public class MovieClip : DisplayObjectContainer {
-		public int currentFrame = 1;
-
 		public MovieClip() {
 		}
 
@@ -13,7 +11,6 @@ namespace pumpkin.display {
 		}
 
 		public void gotoAndStop(int frame) {
-			currentFrame = frame;
 		}
 
 		// Frames never advance here (no timeline is loaded), so a clip is always stopped.

@@ -7,7 +7,6 @@ namespace pumpkin.events {
 		public string type;
 		public bool bubbles;
 		public object target;
-		public object currentTarget;
 
 		public CEvent(string type, bool bubbles = false) {
 			this.type = type;

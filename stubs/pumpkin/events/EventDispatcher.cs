@@ -54,7 +54,6 @@ namespace pumpkin.events {
 				if (!d.listeners.TryGetValue(e.type, out list) || list.Count == 0) {
 					continue;
 				}
-				e.currentTarget = d;
 				foreach (EventCallback callback in list.ToArray()) {
 					try {
 						callback(e);
