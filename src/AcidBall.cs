@@ -27,7 +27,7 @@ public class AcidBall : MonoBehaviour
     private void Update()
     {
         timeAlive += Time.deltaTime;
-        if (timeAlive >= 6)
+        if (timeAlive >= 6 && timeAlive - Time.deltaTime < 6)
         {
             // Clearing hitMob makes the forced fade play the fizzle sound, not the impact one.
             hitMob = false; //failsafe if it ends up not despawning
