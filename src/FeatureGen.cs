@@ -463,9 +463,13 @@ public class FeatureGen {
 				
 				WorldCell startingCell = null;
 				
+				if(hasUnzonedRoom() == false) {
+					break;
+				}
+				
 				// Retries until it lands on a non-core room's center that no earlier zone has
-				// claimed. If every non-core room is already zoned, or every room is core, this
-				// loop never ends.
+				// claimed. If every non-core room is already zoned, or every room is core, no
+				// further zones are made.
 				while(startingCell == null || world.coreCells.ContainsKey(startingCell) || startingCell.zone != null) {
 					WorldRoom startingRoom = world.rooms[Mathf.FloorToInt(ParkMiller.getInstance().uniform() * world.rooms.Count)];
 					
@@ -589,7 +593,7 @@ public class FeatureGen {
 					}
 					
 					if(pathToZone != null) {
-						didAddLockedZoneDoor = true;
+						didAddLockedZoneDoor = false;
 						
 						//Attempt to find door
 						for(var j= 0; j < pathToZone.Count; j++) {
@@ -601,6 +605,7 @@ public class FeatureGen {
 								if(pathCell.zone == zoneToKey || (pathCell.doorLink != null && pathCell.doorLink.zone == zoneToKey)) {
 									pathCell.lockedZoneDoor = zoneToKey;
 									pathCell.locked = true;
+									didAddLockedZoneDoor = true;
 									lockedZoneDoorsAdded ++;
 								}
 							}
@@ -631,6 +636,17 @@ public class FeatureGen {
 			yield return null;
 			Debug.Log("Puzzle tree generated!");
 			yield return null;
+		}
+		
+		
+		
+		private bool hasUnzonedRoom() {
+			for(var i= 0; i < world.rooms.Count; i++) {
+				if(world.coreRooms.ContainsKey(world.rooms[i]) == false && world.rooms[i].zone == null) {
+					return true;
+				}
+			}
+			return false;
 		}
 		
 		

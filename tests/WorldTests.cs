@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -17,9 +18,14 @@ public class WorldTests {
 		Host.Reset();
 	}
 
-	private static WorldModel generate(string seed) {
+	private static WorldModel generate(string seed, int dungeonSizeIndex = 0, int rooms = 0) {
 		DunGenConfig config = new DunGenConfig();
 		config.seed = seed;
+		config.dungeonSizeIndex = dungeonSizeIndex;
+		if(rooms > 0) {
+			config.minRooms = rooms;
+			config.maxRooms = rooms;
+		}
 		DunGenMain dungen = new DunGenMain();
 		WorldModel world = null;
 		dungen.dunGenCompleteSignal.addOnce(delegate(object[] args) { world = (WorldModel)args[0]; });
@@ -104,6 +110,16 @@ public class WorldTests {
 		string first = layout(generate("Honsae"));
 		reset();
 		Assert.Equal(first, layout(generate("Honsae")));
+	}
+
+	[Fact]
+	public void aKeepWithFewerFreeRoomsThanZonesStillFinishes() {
+		reset();
+		// Two rooms besides the start and the finish leave fewer free rooms than a TinyKeep's three zones.
+		WorldModel world = null;
+		Assert.True(Task.Run(() => world = generate("Tarnby", 1, 2)).Wait(TimeSpan.FromSeconds(30)), "generation froze");
+		Assert.True(world.zones.Count < DunGenConfig.NUM_ZONES[1]);
+		foreach(WorldRoom room in world.rooms) Assert.True(world.coreRooms.ContainsKey(room) || room.zone != null);
 	}
 
 	[Fact]
