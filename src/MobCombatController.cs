@@ -475,6 +475,11 @@ public class MobCombatController : MonoBehaviour
 	
 	private IEnumerator releaseBow()
 	{
+		while (engine.gameInput.paused == true)
+		{
+			yield return null;
+		}
+		
 		if (bow != null)
 		{
 			// The draw-sound reference is cleared, so a later cancel no longer stops it.
