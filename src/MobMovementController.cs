@@ -111,10 +111,10 @@ public class MobMovementController : MonoBehaviour {
                     rigidbody.velocity = knockbackDirection * walkForceUsed;
                 }
 
-                // The rescaled vector includes the vertical part, but only x and z are kept, so
-                // the horizontal speed can end a little under the cap.
-                if (rigidbody.velocity.sqrMagnitude >= maxSpeed * maxSpeed) {
-                    Vector3 proposedVelocity = rigidbody.velocity.normalized * maxSpeed;
+                // Only the horizontal part of the velocity is measured and rescaled to the cap.
+                Vector3 horizontalVelocity = new Vector3(rigidbody.velocity.x, 0, rigidbody.velocity.z);
+                if (horizontalVelocity.sqrMagnitude >= maxSpeed * maxSpeed) {
+                    Vector3 proposedVelocity = horizontalVelocity.normalized * maxSpeed;
                     rigidbody.velocity = new Vector3(proposedVelocity.x, prevY, proposedVelocity.z);
                 }
 
