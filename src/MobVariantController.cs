@@ -87,9 +87,12 @@ public class MobVariantController : MonoBehaviour
         // and animated, so they offset the animated pose each frame.
         if (mob.activated && mob.hp > 0 && animation.enabled)
         {
-            ragdoll.head.transform.Rotate(Vector3.left, headRotationX);
-            ragdoll.head.transform.Rotate(Vector3.up, headRotationY);
-            ragdoll.head.transform.Rotate(Vector3.forward, headRotationZ);
+            if (ragdoll != null)
+            {
+                ragdoll.head.transform.Rotate(Vector3.left, headRotationX);
+                ragdoll.head.transform.Rotate(Vector3.up, headRotationY);
+                ragdoll.head.transform.Rotate(Vector3.forward, headRotationZ);
+            }
 
             if (neck != null)
             {
