@@ -36,9 +36,9 @@ public class RotatingSpikes : MonoBehaviour {
 	
 	public void damage() {
 		numDamaged++;
-		// Breaks on the tenth hit; later hits push numDamaged past 10 and would repeat the Destroy
-		// calls on already removed children.
-		if (numDamaged >= 10) {
+		// Breaks on the tenth hit; later hits push numDamaged past 10 and are ignored once the
+		// trap is broken.
+		if (numDamaged >= 10 && !broken) {
 			CR.getInstance().startCoroutine(breakEnd, 0.5f);
 			Destroy(transform.Find("rotating_spikes_loop").gameObject);
 			Destroy(transform.parent.Find("activator").gameObject);
