@@ -9,6 +9,7 @@ public class Sound : MonoBehaviour {
 	private SoundGroup soundGroup;
 	
 	private AudioClip audioClip;
+	private AudioClip gainClip;
 	private AudioLowPassFilter filter;
 	
 	private float baseVolume;
@@ -37,6 +38,11 @@ public class Sound : MonoBehaviour {
 		this.returnable = returnable;
 		
 		this.audioClip = clip;
+		
+		if(gainClip != null) {
+			Destroy(gainClip);
+			gainClip = null;
+		}
 		
 		this.name = clip.name;
 		this.transform.position = pos;
@@ -93,6 +99,13 @@ public class Sound : MonoBehaviour {
 		this.filter = this.gameObject.AddComponent<AudioLowPassFilter>();
 	}
 	
+	void OnDestroy() {
+		if(gainClip != null) {
+			Destroy(gainClip);
+			gainClip = null;
+		}
+	}
+	
 	void Update() {
 		if(isScheduled) {
 			double time = AudioSettings.dspTime;
@@ -141,6 +154,7 @@ public class Sound : MonoBehaviour {
 			
 			oldClip = AudioClip.Create(oldClip.name, oldClip.samples, oldClip.channels, oldClip.frequency, soundIs3d, false);
 			oldClip.SetData(clipData, 0);
+			gainClip = oldClip;
 		} 
 		
 		this.audio.clip = oldClip;
