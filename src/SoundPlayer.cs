@@ -227,10 +227,12 @@ public class SoundPlayer : MonoBehaviour {
 	
 	public void DoAutomatePitch(float pitch, float time, string groupName) {
 		if(groupName == string.Empty) {
-			iTween.ValueTo(this.gameObject, iTween.Hash("from", this.pitch, "to", pitch, "time", time, "onupdate", "UpdateMasterPitch", "ignoretimescale", true));
+			iTween.StopByName("SoundPlayerMasterPitch");
+			iTween.ValueTo(this.gameObject, iTween.Hash("name", "SoundPlayerMasterPitch", "from", this.pitch, "to", pitch, "time", time, "onupdate", "UpdateMasterPitch", "ignoretimescale", true));
 		} else {
 			SoundGroup group = soundGroups[groupName];
-			iTween.ValueTo(group.proxy, iTween.Hash("from", group.pitch, "to", pitch, "time", time, "onupdate", "UpdateGroupPitch", "ignoretimescale", true));
+			iTween.StopByName("SoundPlayerGroupPitch_" + groupName);
+			iTween.ValueTo(group.proxy, iTween.Hash("name", "SoundPlayerGroupPitch_" + groupName, "from", group.pitch, "to", pitch, "time", time, "onupdate", "UpdateGroupPitch", "ignoretimescale", true));
 		}
 	}
 	

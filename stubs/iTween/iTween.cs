@@ -1,6 +1,7 @@
 // Stand-in for the iTween plug-in: each tween is an iTween component on its target that waits "delay",
 // then over "time" seconds (game time, or real time with "ignoretimescale") moves, rotates, scales,
 // recolours, shakes or sends a value ("onupdate") with the easing asked, and then calls "oncomplete".
+// A tween given a "name" can be stopped by that name.
 // A tween that starts stops the running ones on the same object that drive the same thing.
 using System;
 using System.Collections;
@@ -83,6 +84,15 @@ public class iTween : MonoBehaviour {
 	public static void Stop(GameObject target) {
 		foreach (iTween tween in target.GetComponents<iTween>()) {
 			tween.stop();
+		}
+	}
+
+	// Stops every tween in the scene that was given this "name".
+	public static void StopByName(string name) {
+		foreach (GameObject g in Scene.objects.ToArray()) {
+			foreach (iTween tween in g.GetComponents<iTween>()) {
+				if (name.Equals(tween.args["name"])) tween.stop();
+			}
 		}
 	}
 
