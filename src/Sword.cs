@@ -54,14 +54,13 @@ public class Sword : MonoBehaviour {
 
 		List<Collider> targets = new List<Collider>();
 		// The overlap catches colliders already inside the sphere at the start, which
-		// SphereCastAll does not report. A collider found by both calls appears twice in targets,
-		// and hitObjects keeps the second one from hitting again.
+		// SphereCastAll does not report. A collider found by both calls is added to targets only once.
 		Collider[] overlaps = Physics.OverlapSphere(new Vector3(owner.transform.position.x, owner.transform.position.y + 0.5f, owner.transform.position.z),radius,LayerMaskHelper.OnlyIncluding(new int[]{9, 19, 12, 13})); //Pretty accurate. We're not including obstacle, otherwise the boss loses.
 		foreach (Collider overlap in overlaps) {
 			targets.Add(overlap);
 		}
 		foreach (RaycastHit hit in hits) {
-			targets.Add(hit.collider);
+			if (!targets.Contains(hit.collider)) targets.Add(hit.collider);
 		}
 
 		int didHit = 0;
