@@ -50,7 +50,7 @@ public class TriggerSound : MonoBehaviour
 	
 	void Update()
 	{
-		if(triggerSoundGameObject != null)
+		if(triggerSoundGameObject != null && soundPlayer != null && filter != null)
 		{
 			Refresh();
 		}
