@@ -54,14 +54,14 @@ public class BoneRoom : RenderRoom
 				pos = aRoom.getNextPosition(100);
 				if (pos.magnitude > 0)
 				{
-					int boneChoice = Mathf.FloorToInt(ParkMiller.getInstance().uniform() * 9);
+					int heyType = Mathf.FloorToInt(ParkMiller.getInstance().uniform() * 9);
 					//fetch from disk
-					GameObject hey = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
+					GameObject heyPile = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
 																	world.environment.name + 
-																	"/Cell/hey_" + boneChoice);
-					hey.transform.parent = parent.transform;
-					hey.transform.position = pos;
-					hey.transform.Rotate(Vector3.up, ParkMiller.n() * 360);	//rotate randomly
+																	"/Cell/hey_" + heyType);
+					heyPile.transform.parent = parent.transform;
+					heyPile.transform.position = pos;
+					heyPile.transform.Rotate(Vector3.up, ParkMiller.n() * 360);	//rotate randomly
 				}
 			}
 		}

@@ -20,18 +20,18 @@ public class BrazierRoom : RenderRoom
 		base.renderRoom(aRoom);
 		
 		//fetch from disk
-		GameObject skel = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
+		GameObject firepit = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
 														world.environment.name + 
 														"/Lanterns/firepit");
 		// The half-unit offset moves the firepit from the centre grid point into the middle of a
 		// cell.
-		skel.transform.Translate(	room.center.x + 0.5f,
+		firepit.transform.Translate(	room.center.x + 0.5f,
 																0,
 																-(room.center.y + 0.5f));
-		skel.transform.parent = parent.transform;
-		skel.transform.Rotate(Vector3.up, ParkMiller.getInstance().uniform() * 360);	//rotate randomly
+		firepit.transform.parent = parent.transform;
+		firepit.transform.Rotate(Vector3.up, ParkMiller.getInstance().uniform() * 360);	//rotate randomly
 		// Registering the firepit as a gap keeps later props and spawns away from it.
-		aRoom.gaps.Add(skel.transform.position, 0.75f);
+		aRoom.gaps.Add(firepit.transform.position, 0.75f);
 		
 		//spawners
 		addSpawner();

@@ -26,18 +26,18 @@ public class ChestRoom : RenderRoom
 
 
 		int chestType = 1;
-		GameObject lid = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
+		GameObject chest = Prefabs.getInstance().fetch(	"_TinyKeep/Prefabs/Environments/" + 
 														world.environment.name + 
 														"/Traps/chest_challenge_" + chestType);
 		// On odd sides the chest moves half a cell so it sits on the true middle. Even sides need
 		// no offset.
-		lid.transform.Translate(	room.center.x + (MathUtils.isEven(room.bounds.width) ? 0.0f : 0.5f),
+		chest.transform.Translate(	room.center.x + (MathUtils.isEven(room.bounds.width) ? 0.0f : 0.5f),
 								  	0,
 									-(room.center.y + (MathUtils.isEven(room.bounds.height) ? 0.0f : 0.5f)));
-		lid.transform.parent = parent.transform;
+		chest.transform.parent = parent.transform;
 				
 		// The 3-unit gap keeps a wide ring around the chest clear of later props.
-		room.gaps.Add(lid.transform.position, 3f);
+		room.gaps.Add(chest.transform.position, 3f);
 		
 		if (!_TinyKeepMain.isMobile())
 		{

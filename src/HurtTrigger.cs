@@ -31,16 +31,16 @@ public class HurtTrigger : MonoBehaviour {
 				}
 				
 				if(fireball){
-					GameObject corpse=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_puff");
+					GameObject crashPuff=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_puff");
 					// Effects are parented to the victim's parent, so they stay in place if the
 					// victim is removed.
-					corpse.transform.parent=other.gameObject.transform.parent;
-					corpse.transform.position=other.gameObject.transform.position;
+					crashPuff.transform.parent=other.gameObject.transform.parent;
+					crashPuff.transform.position=other.gameObject.transform.position;
 					
-					GameObject corpse2=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_fragments");
-					corpse2.transform.parent=other.gameObject.transform.parent;
-					corpse2.transform.position=other.gameObject.transform.position;
-					corpse2.GetComponent<ParticleSystem>().Play();
+					GameObject crashFragments=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_fragments");
+					crashFragments.transform.parent=other.gameObject.transform.parent;
+					crashFragments.transform.position=other.gameObject.transform.position;
+					crashFragments.GetComponent<ParticleSystem>().Play();
 
 					SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_crash", 1, 3, gameObject.transform.position);
 				}

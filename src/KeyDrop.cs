@@ -41,12 +41,12 @@ public class KeyDrop : MonoBehaviour {
 
 	void collect () {
 		if (!collected) {
-			Avatar aavatar = avatar.GetComponent<Avatar> ();
+			Avatar avatarComponent = avatar.GetComponent<Avatar> ();
 			collected = true;
 			SoundPlayer.Play3DSound("NewGame/SFX/sfx_key_pickup", 1, 1, this.gameObject.transform.position, "default", 0);
 			SoundPlayer.Play2DSound("NewGame/SFX/sfx_exit_bell", 1, 1, "bell", 0.5, 0, 0, 0, 22000f, 22000f, 0);
 			MessageScreen.post(Strings.LOOT_KEY, 1, 2, 0.5f, false, 0, false, 1);
-			aavatar.prisonKey = true;
+			avatarComponent.prisonKey = true;
 			Destroy(keyModel);
 			keyModel = null;
 			iTween.FadeTo(lightbeam, iTween.Hash("time", 0.75f, "delay", 0f, "alpha", 0f));

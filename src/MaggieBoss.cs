@@ -970,10 +970,10 @@ public class MaggieBoss : MonoBehaviour {
 		puffParticles.transform.parent = base.gameObject.transform.parent;
 		puffParticles.transform.position = base.gameObject.transform.position;
 		puffParticles.GetComponent<ParticleSystem>().Play();
-		GameObject puffParticles2 = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_fragments");
-		puffParticles2.transform.parent = base.gameObject.transform.parent;
-		puffParticles2.transform.position = base.gameObject.transform.position;
-		puffParticles2.GetComponent<ParticleSystem>().Play();
+		GameObject fragmentParticles = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_fragments");
+		fragmentParticles.transform.parent = base.gameObject.transform.parent;
+		fragmentParticles.transform.position = base.gameObject.transform.position;
+		fragmentParticles.GetComponent<ParticleSystem>().Play();
 		
 		int i;
 		// Sheds bones from the current boneIndex downward: normally 5 per hit, 15 once fewer than

@@ -19,8 +19,8 @@ public class MakeshiftPrisonCell : MonoBehaviour {
 		string[] names=NameGen.getInstance().next(sex);
 		prisonerName=names[0];
 		prisonerShortName=names[1];
-		string hidden=sex ? "_female" : "";
-		prisoner=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Mobs/prisoner"+hidden);
+		string sexSuffix=sex ? "_female" : "";
+		prisoner=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Mobs/prisoner"+sexSuffix);
 		// Placed half a unit in front of the cell.
 		prisoner.transform.position=gameObject.transform.position+gameObject.transform.forward*0.5f;
 		prisoner.transform.parent=GameObject.Find("Dynamic Dungeon Container").transform;

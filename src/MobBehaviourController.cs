@@ -1086,13 +1086,13 @@ public class MobBehaviourController : MonoBehaviour
 							// demon imps.
 							if (hitter.GetComponent<MobBehaviourController>().bloodExchange && gameObject.name != "demon_imp")
 							{
-								Mob mobKillee = hitter.GetComponent<Mob>();
-								mobKillee.hp += Random.Range(1, 3);
-								if (mobKillee.hp > mobKillee.maxHp)
+								Mob killerMob = hitter.GetComponent<Mob>();
+								killerMob.hp += Random.Range(1, 3);
+								if (killerMob.hp > killerMob.maxHp)
 								{
-									mobKillee.hp = mobKillee.maxHp;
+									killerMob.hp = killerMob.maxHp;
 								}
-								gui.game.hud.setHP(mobKillee.hp, mobKillee.maxHp, true);
+								gui.game.hud.setHP(killerMob.hp, killerMob.maxHp, true);
 							}
 							if (UnityEngine.Random.Range(0f, 1f) > 0.8f || mob.isBoss || mob.slowDeath)
 							{
@@ -1344,9 +1344,9 @@ public class MobBehaviourController : MonoBehaviour
 	/// </summary>
 	public bool getJustHit()
 	{
-		bool bulk = justHit;
+		bool wasJustHit = justHit;
 		justHit = false;
-		return bulk;
+		return wasJustHit;
 	}
 	
 	public void bossAlert()

@@ -23,9 +23,9 @@ public class MobFire : MonoBehaviour {
 		torchLight=GetComponent<Light>();
 		fireParticles=GetComponent<ParticleEmitter>();
 		
-		Transform fptT=gameObject.transform.Find("fire_particles_trail");
-		if(fptT != null){
-			fireParticlesTrail=fptT.gameObject.GetComponent<ParticleEmitter>();
+		Transform trailTransform=gameObject.transform.Find("fire_particles_trail");
+		if(trailTransform != null){
+			fireParticlesTrail=trailTransform.gameObject.GetComponent<ParticleEmitter>();
 		}
 		
 		if(!mob.isBoss){

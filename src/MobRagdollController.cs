@@ -31,9 +31,9 @@ public class MobRagdollController : MonoBehaviour {
         if (dynamic == null) {
             // The container is searched for each physics step until it is found, so ragdoll items
             // parented before then are left at the scene root.
-            var dynamicj = GameObject.Find("Dynamic Dungeon Container");
-            if (dynamicj != null) {
-                dynamic = dynamicj.transform;
+            var dynamicContainer = GameObject.Find("Dynamic Dungeon Container");
+            if (dynamicContainer != null) {
+                dynamic = dynamicContainer.transform;
             }
         }
     }

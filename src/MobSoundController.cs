@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MobSoundController : MonoBehaviour {
 
-    const float FOOTSTEP_VOLUME = 0.33f;
+    const float BASE_FOOTSTEP_INTERVAL = 0.33f;
     const float SNEAK_VOLUME = 0.1f;
     const float SPRINT_VOLUME = 0.45f;
     const float SPRINT_MULTIPLIER = 1.2f;
@@ -17,7 +17,7 @@ public class MobSoundController : MonoBehaviour {
     const float MIN_SPEED_FOR_ANIMATION = 0.1f;
 
     public string groupName = "default";
-    public float baseFootstepInterval = FOOTSTEP_VOLUME;
+    public float baseFootstepInterval = BASE_FOOTSTEP_INTERVAL;
     public string matchAnimationName = string.Empty;
     public string footstepSoundsPrefix;
     public string footstepRunSoundsPrefix;

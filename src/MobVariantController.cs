@@ -34,11 +34,11 @@ public class MobVariantController : MonoBehaviour
         ragdoll = GetComponent<MobRagdollController>();
         mobAnimation = GetComponent<MobAnimationController>();
 
-        foreach (var armory in armor) {
+        foreach (var armorPiece in armor) {
             // Each armour piece is removed with a 75% chance, and each removal costs one hit
             // point.
             if (Random.Range(0f, 1f) <= 0.75f) {
-                armory.SetActive(false);
+                armorPiece.SetActive(false);
                 mob.hp -= 1;
             }
         }

@@ -20,10 +20,10 @@ public class Oil : MonoBehaviour {
 	}
 	
 	void spawnParticles () {
-		GameObject lavaBubble=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/Blood_Splash02");
-		lavaBubble.transform.parent=transform;
-		lavaBubble.transform.position=transform.position;
-		lavaBubble.transform.localRotation=Quaternion.Euler(new Vector3(0, Random.Range(0f,360f), 0));
+		GameObject splash=Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/Blood_Splash02");
+		splash.transform.parent=transform;
+		splash.transform.position=transform.position;
+		splash.transform.localRotation=Quaternion.Euler(new Vector3(0, Random.Range(0f,360f), 0));
 	}
 	
 	void spawnFire () {

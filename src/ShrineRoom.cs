@@ -30,13 +30,13 @@ public class ShrineRoom : RenderRoom
             obj.transform.Find("slop").gameObject.renderer.material.color = color;
         }
 
-        GameObject orrery = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/" + world.environment.name + "/Furniture/shrine");
-        orrery.transform.parent = parent.transform;
+        GameObject shrine = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/" + world.environment.name + "/Furniture/shrine");
+        shrine.transform.parent = parent.transform;
         // The shrine is centred on the bounds and turned 1 to 4 quarter turns.
-        orrery.transform.Translate(room.bounds.x + room.bounds.width * 0.5f, 0, -(room.bounds.y + room.bounds.height * 0.5f));
-        orrery.transform.Rotate(Vector3.up, Mathf.Ceil(ParkMiller.getInstance().uniform() * 4) * 90.0f);
+        shrine.transform.Translate(room.bounds.x + room.bounds.width * 0.5f, 0, -(room.bounds.y + room.bounds.height * 0.5f));
+        shrine.transform.Rotate(Vector3.up, Mathf.Ceil(ParkMiller.getInstance().uniform() * 4) * 90.0f);
         // Only a 1 unit clear radius is kept around the shrine.
-        room.gaps.Add(orrery.transform.position, 1.0f);
+        room.gaps.Add(shrine.transform.position, 1.0f);
 
         if (!_TinyKeepMain.isMobile())
         {

@@ -52,16 +52,16 @@ public class StorageRoom : RenderRoom
         int num = Mathf.FloorToInt(area / 6);
         for (int i = 0; i < num; i++)
         {
-            int the = Mathf.FloorToInt(ParkMiller.n() * 4);
-            // numPer is how many models of the chosen kind exist; num2 picks one of them.
-            int numPer = the == 0 ? NUM_BARREL_STACKS : the == 1 ? NUM_BOXES : the == 2 ? NUM_COFFINS : NUM_VASES;
-            int num2 = Mathf.FloorToInt(ParkMiller.n() * numPer);
-            string prefab = the == 0 ? "/Furniture/barrel_stack_0" : the == 1 ? "/Storage/box_" : the == 2 ? "/Storage/coffin_" : "/Storage/vases_";
+            int kind = Mathf.FloorToInt(ParkMiller.n() * 4);
+            // numPer is how many models of the chosen kind exist; modelIndex picks one of them.
+            int numPer = kind == 0 ? NUM_BARREL_STACKS : kind == 1 ? NUM_BOXES : kind == 2 ? NUM_COFFINS : NUM_VASES;
+            int modelIndex = Mathf.FloorToInt(ParkMiller.n() * numPer);
+            string prefab = kind == 0 ? "/Furniture/barrel_stack_0" : kind == 1 ? "/Storage/box_" : kind == 2 ? "/Storage/coffin_" : "/Storage/vases_";
 
             position = aRoom.getNextPosition(100);
             if (position.magnitude > 0)
             {
-                GameObject obj = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/" + world.environment.name + prefab + num2);
+                GameObject obj = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Environments/" + world.environment.name + prefab + modelIndex);
                 obj.transform.position = position;
                 obj.transform.Rotate(Vector3.up, ParkMiller.n() * 360);
                 obj.transform.parent = parent.transform;

@@ -15,11 +15,11 @@ public class WallTrap : MonoBehaviour
 	
 	void Start()
 	{
-		Transform tmp = gameObject.transform.parent.Find("spiderwebs");
+		Transform spiderwebsTransform = gameObject.transform.parent.Find("spiderwebs");
 
-		if(tmp != null)
+		if(spiderwebsTransform != null)
 		{
-			spiderwebs = tmp.gameObject;
+			spiderwebs = spiderwebsTransform.gameObject;
 		
 			// Roughly a third of wall traps lose their cobwebs when the level starts.
 			if(ParkMiller.getInstance().uniform() <= 0.33f)

@@ -31,8 +31,8 @@ public class WandKey : Item {
 		// Adding the same zone twice throws, because Dictionary.Add rejects duplicate keys.
 		avatar.GetComponent<Avatar>().keys.Add(zone, zone);
 		// Throws KeyNotFoundException if the zone name is not one of the four ZONE_NAMES entries.
-		string zoneName = wandNames[zone.zoneName];
-		MessageScreen.post(Strings.LOOT_ACQUIRED + zoneName + Strings.LOOT_WAND_KEY, 1f, 2.0f, 0.5f, false, 0, false, 1);
+		string wandName = wandNames[zone.zoneName];
+		MessageScreen.post(Strings.LOOT_ACQUIRED + wandName + Strings.LOOT_WAND_KEY, 1f, 2.0f, 0.5f, false, 0, false, 1);
 		
 		gui.game.hud.showGem(zone.zoneName);
 	}
