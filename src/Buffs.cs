@@ -86,7 +86,7 @@ public class Buffs {
 			buffLabel.text = Strings.BUFF_NAMES[b.textIndex];
 		} else {
 			buff = currentBuffs[graphicIndex];
-			int stacks = (int)stackedBuffs[buff];
+			int stacks = stackedBuffs[buff];
 			stacks++;
 			stackedBuffs[buff] = stacks;
 			buff.getChildByName<pumpkin.text.TextField>("stackLabel").text = "x" + stacks;

@@ -151,8 +151,8 @@ public class CellGen {
                 // Normalizing caps each step at one unit, so the push size only matters through
                 // its direction; rounding turns a diagonal step into a move of one on each axis.
                 cell.velocity.Normalize();
-                cell.setPosition((int)Mathf.RoundToInt(cell.bounds.x + cell.velocity.x),
-                                 (int)Mathf.RoundToInt(cell.bounds.y + cell.velocity.y));
+                cell.setPosition(Mathf.RoundToInt(cell.bounds.x + cell.velocity.x),
+                                 Mathf.RoundToInt(cell.bounds.y + cell.velocity.y));
                 cell.velocity.Set(0, 0);
             }
 

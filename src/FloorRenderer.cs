@@ -161,7 +161,7 @@ public class FloorRenderer {
 				// cells.
 				if (iterationsBeforeYield > 100) {
 					iterationsBeforeYield = 0;
-					ProgressTracker.getInstance().updateTask("floorRenderer", (float)iterations / (float)(world.boundary.width * world.boundary.height));
+					ProgressTracker.getInstance().updateTask("floorRenderer", (float)iterations / (world.boundary.width * world.boundary.height));
 					yield return null;
 				}
 			}

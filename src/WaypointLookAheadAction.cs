@@ -21,7 +21,7 @@ public class WaypointLookAheadAction : Node {
 		List<GameObject> waypoints = (List<GameObject>)blackboard.things[routeName];
 		// An empty route fails so the caller falls back to normal pathing.
 		if (waypoints.Count > 0) {
-			GameObject waypoint = waypoints[0] as GameObject;
+			GameObject waypoint = waypoints[0];
 
 			// This ray ends at the waypoint's own position, not raised to eye height like the
 			// start.
