@@ -313,8 +313,7 @@ public class CellGen {
     }
 
     private int getRandomFirstCellSize() {
-        int val = Mathf.RoundToInt(config.minCellSize + getRandomValueForCellSize()*(config.maxCellSize-config.minCellSize));
-        return val;
+        return Mathf.RoundToInt(config.minCellSize + getRandomValueForCellSize()*(config.maxCellSize-config.minCellSize));
     }
 
     // second cell size dependent on first cell size to avoid cells further skewed to extremes
@@ -323,15 +322,13 @@ public class CellGen {
         // lies between round(3.53)=4 and round(10.2) capped at maxCellSize 9.
         int second_min = Mathf.Max(config.minCellSize, Mathf.RoundToInt(1.0f/config.maxCellSizeMultiple * firstCellSize));
         int second_max = Mathf.Min(Mathf.RoundToInt(firstCellSize*config.maxCellSizeMultiple), config.maxCellSize);
-        int val = Mathf.RoundToInt(second_min + getRandomValueForCellSize()*(second_max - second_min));
-        return val;
+        return Mathf.RoundToInt(second_min + getRandomValueForCellSize()*(second_max - second_min));
     }
 
     private float getRandomValueForCellSize() {
         // Half-normal draw scaled against cellGenParkMillerMaxValue, so small sizes are most
         // common.
-        float result = MathUtils.normalize(Mathf.Abs(ParkMiller.getInstance().normal()), 0f, config.cellGenParkMillerMaxValue, true);
-        return result;
+        return MathUtils.normalize(Mathf.Abs(ParkMiller.getInstance().normal()), 0f, config.cellGenParkMillerMaxValue, true);
     }
 
 

@@ -61,15 +61,13 @@ public class DropdownBox
 			// userData stores the index that the click handler reads back to select the item.
 			MovieClip item = new MovieClip("_TinyKeep/Flash/Bin/TinyKeepUI.swf", "DropdownItemAsset") { userData = i };
 			item.mouseChildrenEnabled = false;
-			string str = items[i];
 			TextField label = item.getChildByName<TextField>("itemLabel");
-			label.text = str;
+			label.text = items[i];
 			label.x = 10;
 			TextField label2 = item.getChildByName<TextField>("itemLabel2");
 			if (items2 != null) 
 			{
-				string str2 = items2[i];
-				label2.text = str2;
+				label2.text = items2[i];
 				label2.x = label.x;
 				label2.width = frame.asset.width - 14 - 24;
 			}

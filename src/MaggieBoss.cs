@@ -644,9 +644,8 @@ public class MaggieBoss : MonoBehaviour {
 					Collider hitCollider = hitColliders[i];
 					if (hitCollider.attachedRigidbody != null) {
 				        GameObject body = hitCollider.attachedRigidbody.gameObject;
-				        Vector3 colliderPosition = this.gameObject.transform.position;
+				        Vector3 forcePosition = this.gameObject.transform.position;
 				        Vector3 forceDirection = (hitCollider.transform.position - this.gameObject.transform.position).normalized;
-				        Vector3 forcePosition = colliderPosition;
 						// Pushes only loose props heavier than 0.2 mass; mobs and the player are
 						// left out. The impulse is scaled by the boss's own mass, not by the
 						// prop's.

@@ -95,8 +95,7 @@ public class MobActivator : MonoBehaviour
         {
             if (mob.hp <= 0 && mob.destroyCorpse)
             {
-                MobBehaviourController mobBC = target.GetComponent<MobBehaviourController>();
-                foreach (GameObject deadCoin in mobBC.deadCoins)
+                foreach (GameObject deadCoin in target.GetComponent<MobBehaviourController>().deadCoins)
                 {
                     if (deadCoin != null) Destroy(deadCoin);
                 }

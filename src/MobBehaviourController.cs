@@ -294,8 +294,7 @@ public class MobBehaviourController : MonoBehaviour
 									{
 										for (int yTemp = y - 1; yTemp <= y + 1; yTemp++)
 										{
-											bool cellIsFloorBool = cellIsFloor(xTemp, yTemp);
-											if (!cellIsFloorBool)
+											if (!cellIsFloor(xTemp, yTemp))
 											{
 												roomForCell = false;
 											}

@@ -248,10 +248,8 @@ public class MobCombatController : MonoBehaviour
 				if (hitCollider.attachedRigidbody != null)
 				{
 					var body = hitCollider.attachedRigidbody.gameObject;
-					var colliderPosition = gameObject.transform.position;
+					var forcePosition = gameObject.transform.position;
 					var forceDirection = (hitCollider.transform.position - gameObject.transform.position).normalized;
-				
-					var forcePosition = colliderPosition;
 		
 					// Objects not tagged Mob or Player get a physics impulse. Mobs and players
 					// take 30 damage through hit().
@@ -389,9 +387,7 @@ public class MobCombatController : MonoBehaviour
 			// Explosion particles and all their children play three times faster.
 			explosionParticles.playbackSpeed = speed;
 		
-			ParticleSystem[] temp = explosionParticles.GetComponentsInChildren<ParticleSystem>();
-		
-			foreach(ParticleSystem ps in temp)
+			foreach(ParticleSystem ps in explosionParticles.GetComponentsInChildren<ParticleSystem>())
 			{
 				ps.playbackSpeed = speed;
 			}

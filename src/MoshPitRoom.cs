@@ -77,8 +77,7 @@ public class MoshPitRoom : RenderRoom
 				dnc.deactivate=false;
 				dnc.randomizeTimings=true;
 				
-				MobBehaviourController bhc=orc.GetComponent<MobBehaviourController>();
-				bhc.shopOrc=true;
+				orc.GetComponent<MobBehaviourController>().shopOrc=true;
 				
 				//mute some orcs
 				if(UnityEngine.Random.Range(0f,1f)<=0.75f)

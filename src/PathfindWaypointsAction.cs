@@ -29,8 +29,7 @@ public class PathfindWaypointsAction : Node {
 		List<GameObject> waypoints = new List<GameObject>();
 		foreach (AStarNode node in nodes) {
 			// Each path node is cast back to Waypoint; the search must only return Waypoint nodes.
-			GameObject gameObject = ((Waypoint)node).gameObject;
-			waypoints.Add(gameObject);
+			waypoints.Add(((Waypoint)node).gameObject);
 		}
 
 		// The list includes the start waypoint as its first entry and replaces any earlier route.

@@ -18,10 +18,9 @@ public class SingleCandle : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if (!knockOut) {
-			Vector3 ls = this.candleLight.transform.position;
 			// A drop of more than 0.02 below the starting height is treated as being knocked over.
 			// This is checked only until it first happens.
-			if (ls.y < this.originalCandleLightPosition - 0.02f) {
+			if (this.candleLight.transform.position.y < this.originalCandleLightPosition - 0.02f) {
 				knockOut = true;
 				foreach (ParticleEmitter fireParticles in fireParticlesArray) {
 					fireParticles.emit = false;				

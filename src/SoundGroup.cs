@@ -29,8 +29,7 @@ public class SoundGroup : MonoBehaviour {
 	/// </summary>
 	void Awake() {
 		proxy = new GameObject("proxy_" + groupName);
-		SoundGroupProxy soundRecipient = proxy.AddComponent<SoundGroupProxy>();
-		soundRecipient.owner = this;
+		proxy.AddComponent<SoundGroupProxy>().owner = this;
 		
 		Transform container = transform.Find("proxy_container");
 		if(container == null) {

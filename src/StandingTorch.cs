@@ -21,8 +21,7 @@ public class StandingTorch : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if (!knockOut) {
-			Vector3 ls = this.torchLight.transform.position;
-			if (ls.y < this.originalTorchLightPosition - 0.02f) {
+			if (this.torchLight.transform.position.y < this.originalTorchLightPosition - 0.02f) {
 				knockOut = true;
 				// After falling, the torch is retagged as a small obstacle so it no longer blocks
 				// wine bottles.

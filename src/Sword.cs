@@ -167,10 +167,9 @@ public class Sword : MonoBehaviour {
 				&& !hitObjects.ContainsKey(hitRigidbody) //Prevents dual hits.
 			) {
 				hitObjects.Add(hitRigidbody,hitRigidbody);
-				Vector3 pos = this.gameObject.transform.position;
+				Vector3 attackerPosition = this.gameObject.transform.position;
 				Vector3 heading = hitCollider.transform.position - owner.transform.position;
 				Vector3 dir = heading.normalized;
-				Vector3 attackerPosition = pos;
 
 				// An empty hostileNames list means everything tagged Player or Mob is hostile. Any
 				// hit body is assumed to carry a Mob component once hostileNames is not empty.

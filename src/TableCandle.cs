@@ -21,10 +21,9 @@ public class TableCandle : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if (!knockOut) {
-			Vector3 ls = this.candleLight.transform.position;
 			// A drop of more than 0.02 below the starting height is treated as being knocked over.
 			// Then emission stops on all three flames.
-			if (ls.y < this.originalCandleLightPosition - 0.02f) {
+			if (this.candleLight.transform.position.y < this.originalCandleLightPosition - 0.02f) {
 				knockOut = true;
 				foreach (ParticleEmitter fireParticles in fireParticlesArray) {
 					fireParticles.emit = false;				
