@@ -644,9 +644,8 @@ public class MaggieBoss : MonoBehaviour {
 					Collider hitCollider = hitColliders[i];
 					if (hitCollider.attachedRigidbody != null) {
 				        GameObject body = hitCollider.attachedRigidbody.gameObject;
-				        Vector3 colliderPosition = this.gameObject.transform.position;
+				        Vector3 forcePosition = this.gameObject.transform.position;
 				        Vector3 forceDirection = (hitCollider.transform.position - this.gameObject.transform.position).normalized;
-				        Vector3 forcePosition = colliderPosition;
 						// Pushes only loose props heavier than 0.2 mass; mobs and the player are
 						// left out. The impulse is scaled by the boss's own mass, not by the
 						// prop's.
@@ -970,10 +969,10 @@ public class MaggieBoss : MonoBehaviour {
 		puffParticles.transform.parent = base.gameObject.transform.parent;
 		puffParticles.transform.position = base.gameObject.transform.position;
 		puffParticles.GetComponent<ParticleSystem>().Play();
-		GameObject puffParticles2 = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_fragments");
-		puffParticles2.transform.parent = base.gameObject.transform.parent;
-		puffParticles2.transform.position = base.gameObject.transform.position;
-		puffParticles2.GetComponent<ParticleSystem>().Play();
+		GameObject fragmentParticles = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/crash_fragments");
+		fragmentParticles.transform.parent = base.gameObject.transform.parent;
+		fragmentParticles.transform.position = base.gameObject.transform.position;
+		fragmentParticles.GetComponent<ParticleSystem>().Play();
 		
 		int i;
 		// Sheds bones from the current boneIndex downward: normally 5 per hit, 15 once fewer than
