@@ -29,8 +29,8 @@ public class JumpObstaclesAction : Node {
 
 			// Radius is half the thickness, so 0.66 gives a 0.33 sphere swept 0.5 forward.
 			RaycastHit[] hits = Physics.SphereCastAll(new Ray(bottom, blackboard.parent.transform.forward), rayThickness * 0.5f, rayDistance, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}));
 
 			foreach (RaycastHit hit in hits) {

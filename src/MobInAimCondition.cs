@@ -21,8 +21,8 @@ public class MobInAimCondition : Node {
 		// Floor is in the mask so ground in front blocks the aim; the 0.5 radius makes the aim a
 		// 1-unit-wide tube.
 		if (Physics.SphereCast(eyesight, 0.5f, blackboard.parent.transform.forward, out hit, maximumEyesight, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Mob,
+			Layers.Floor,
+			Layers.Mob,
 		}))) {
 			// targeting enemy
 			if (hit.collider.attachedRigidbody != null) {

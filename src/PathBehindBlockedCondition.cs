@@ -17,8 +17,8 @@ public class PathBehindBlockedCondition : Node {
 		// The cast distance is rayThickness, not rayDistance, so the default reach is 0.66;
 		// rayDistance is not read.
 		if (Physics.SphereCast(new Ray(leg, blackboard.parent.transform.forward * -1), rayThickness * 0.5f, rayThickness, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Wall,
+			Layers.Floor,
+			Layers.Wall,
 		}))) {
 			return 1;
 		}

@@ -16,8 +16,8 @@ public class PathBlockedCondition : Node {
 		Vector3 leg = new Vector3(blackboard.parent.transform.position.x, blackboard.parent.transform.position.y + legHeight, blackboard.parent.transform.position.z);
 		// As in the behind check, reach is rayThickness (0.66) and rayDistance is not read.
 		if (Physics.SphereCast(new Ray(leg, blackboard.parent.transform.forward), rayThickness * 0.5f, rayThickness, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Wall,
+			Layers.Floor,
+			Layers.Wall,
 		}))) {
 			return 1;
 		}

@@ -27,14 +27,14 @@ public class RepelSidesAction : Node {
 		// The diagonals forward-left and forward-right are not normalised; SphereCast uses
 		// direction only, so rayDistance stays the reach.
 		bool left = Physics.SphereCast(new Ray(leg, (blackboard.parent.transform.right * -1) + blackboard.parent.transform.forward), rayThickness * 0.5F, rayDistance, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Wall,
-			(int)Layers.Mob,
+			Layers.Floor,
+			Layers.Wall,
+			Layers.Mob,
 		}));
 		bool right = Physics.SphereCast(new Ray(leg, (blackboard.parent.transform.right) + blackboard.parent.transform.forward), rayThickness * 0.5F, rayDistance, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Wall,
-			(int)Layers.Mob,
+			Layers.Floor,
+			Layers.Wall,
+			Layers.Mob,
 		}));
 
 		// A hit on the left pushes right and a hit on the right pushes left; with both hit the two
@@ -54,8 +54,8 @@ public class RepelSidesAction : Node {
 			}
 
 			if (Physics.SphereCast(new Ray(leg, blackboard.parent.transform.forward), rayThickness * 0.5F, frontRayDistance, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}))) {
 				// Only floor and wall stop forward motion here; mobs ahead do not.
 				blackboard.behaviour.setVerticalSpeed(0);

@@ -32,8 +32,8 @@ public class TargetBreadcrumbsAction : Node {
 
 			// Only floor and walls block sight; mobs in between do not.
 			if (!Physics.Linecast(eyesight, breadcrumb.transform.position, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}))) {
 				blackboard.things[breadcrumbName] = breadcrumb;
 				return 1;

@@ -35,8 +35,8 @@ public class TargetFarthestWaypointFromTargetAction : Node {
 		List<GameObject> waypoints = System.Linq.Enumerable.ToList(gameState.activatedWaypoints.Keys);
 		foreach (GameObject waypoint in waypoints) {
 			if (!Physics.Linecast(eyesight, waypoint.transform.position, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}))) {
 				validWaypoints.Add(waypoint);
 			}

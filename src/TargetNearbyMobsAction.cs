@@ -68,8 +68,8 @@ public class TargetNearbyMobsAction : Node {
 							if (angle <= (float)blackboard.things[fovName] * 0.5F) {
 								// have to make sure the enemy is not behind a wall
 								if (!Physics.Linecast(eye, target, LayerMaskHelper.OnlyIncluding(new int[] {
-									(int)Layers.Floor,
-									(int)Layers.Wall,
+									Layers.Floor,
+									Layers.Wall,
 								}))) {
 									targets.Add(mob);
 								}

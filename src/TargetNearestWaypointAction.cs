@@ -24,8 +24,8 @@ public class TargetNearestWaypointAction : Node {
 		List<GameObject> waypoints = System.Linq.Enumerable.ToList(gameState.activatedWaypoints.Keys);
 		foreach (GameObject waypoint in waypoints) {
 			if (!Physics.Linecast(eyesight, waypoint.transform.position, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}))) {
 				validWaypoints.Add(waypoint);
 			}

@@ -30,8 +30,8 @@ public class TargetNearestWaypointToTargetAction : Node {
 		List<GameObject> waypoints = System.Linq.Enumerable.ToList(gameState.activatedWaypoints.Keys);
 		foreach (GameObject waypoint in waypoints) {
 			if (!Physics.Linecast(eyesight, waypoint.transform.position, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}))) {
 				validWaypoints.Add(waypoint);
 			}

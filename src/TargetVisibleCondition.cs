@@ -15,8 +15,8 @@ public class TargetVisibleCondition : Node {
 		// Sight goes from this mob's eyes to the target's origin, not its eyes; a null target
 		// throws.
 		if (!Physics.Linecast(eyesight, target.transform.position, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Wall,
+			Layers.Floor,
+			Layers.Wall,
 		}))) {
 			return 1;
 		}
