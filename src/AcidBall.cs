@@ -63,9 +63,9 @@ public class AcidBall : MonoBehaviour
     {
         if (armed && !fadingOut)
         {
-            if (c.collider.gameObject.layer == 10 || 
-                c.collider.gameObject.layer == 19 || 
-                c.collider.gameObject.layer == 9)
+            if (c.collider.gameObject.layer == Layers.HEAD || 
+                c.collider.gameObject.layer == Layers.MOB || 
+                c.collider.gameObject.layer == Layers.PLAYER)
             {
                 // Every collider on these layers must have an attached rigidbody with Mob and
                 // MobBehaviourController, or this throws.
@@ -85,9 +85,9 @@ public class AcidBall : MonoBehaviour
     {
         if (triggerDamage && !fadingOut)
         {
-            if (c.gameObject.layer == 10 ||
-                c.gameObject.layer == 19 ||
-                c.gameObject.layer == 9)
+            if (c.gameObject.layer == Layers.HEAD ||
+                c.gameObject.layer == Layers.MOB ||
+                c.gameObject.layer == Layers.PLAYER)
             {
                 if (c.attachedRigidbody.gameObject.GetComponent<Mob>().groupName != "skeleton")
                 {
@@ -111,7 +111,7 @@ public class AcidBall : MonoBehaviour
             // line to a point 1.2 above the target. Each 0.5 s tick adds 2 units/s toward the
             // target.
             if (target != null && !rigidbody.isKinematic &&
-                !Physics.Linecast(this.gameObject.transform.position, target.transform.position + new Vector3(0, 1.2f, 0), LayerMaskHelper.OnlyIncluding(12, 13)))
+                !Physics.Linecast(this.gameObject.transform.position, target.transform.position + new Vector3(0, 1.2f, 0), LayerMaskHelper.OnlyIncluding(Layers.Wall, Layers.Floor)))
             {
                 rigidbody.AddForce((target.transform.position - this.transform.position).normalized * 2, ForceMode.VelocityChange);
             }

@@ -20,7 +20,7 @@ public class ArrowTrap : MonoBehaviour {
 				otherRealPos.y = arrow.transform.position.y;
 				// A layer-12 obstacle between the arrow and the target blocks firing, and the trap
 				// stays armed.
-				if (Physics.Linecast(arrow.transform.position, otherRealPos, LayerMaskHelper.OnlyIncluding(12))) {
+				if (Physics.Linecast(arrow.transform.position, otherRealPos, LayerMaskHelper.OnlyIncluding(Layers.Wall))) {
 					return;	
 				}
 				

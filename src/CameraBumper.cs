@@ -29,7 +29,7 @@ public class CameraBumper : MonoBehaviour
 		// This casts backward from the bumper for bumperSize units against layer 12 only.
 		if (Physics.Linecast(gameObject.transform.position, 
 			gameObject.transform.position + gameObject.transform.forward * -bumperSize, 
-			LayerMaskHelper.OnlyIncluding(12)))
+			LayerMaskHelper.OnlyIncluding(Layers.Wall)))
 		{
 			numObjects = 1;
 		}

@@ -83,7 +83,7 @@ public class Dragon : MonoBehaviour
 			if (!hostileCooldown) {
 				hostile = null;
 				
-				Collider[] colliders = Physics.OverlapSphere (gameObject.transform.position, 10f, LayerMaskHelper.OnlyIncluding(new int[] {19}));
+				Collider[] colliders = Physics.OverlapSphere (gameObject.transform.position, 10f, LayerMaskHelper.OnlyIncluding(new int[] {Layers.MOB}));
 
 				//Find mobs to hunt, except for an apparently live avatar!
 				foreach (Collider collider in colliders) {
@@ -94,7 +94,7 @@ public class Dragon : MonoBehaviour
 							// A target counts only if no layer 12 or 13 geometry lies between the
 							// dragon and a point 1 unit above the target.
 							if (!Physics.Linecast (gameObject.transform.position, collider.transform.position + Vector3.up,
-				                       	LayerMaskHelper.OnlyIncluding (new int[] {12, 13}))) {
+				                       	LayerMaskHelper.OnlyIncluding (new int[] {Layers.Wall, Layers.Floor}))) {
 
 								hostileCooldown = true;
 								hostile = collider.attachedRigidbody.gameObject;
@@ -130,7 +130,7 @@ public class Dragon : MonoBehaviour
 							
 			//determine if avatar is in the air
 			if (!Physics.Linecast (gameObject.transform.position, avatar.transform.position + Vector3.up,
-			                       LayerMaskHelper.OnlyIncluding (new int[] {12}))) {
+			                       LayerMaskHelper.OnlyIncluding (new int[] {Layers.Wall}))) {
 				targetPosition = avatar.transform.position;
 				targetOffset = avatar.transform.forward * -1 + Vector3.up + avatar.transform.right * 0.5f;	
 				
@@ -152,7 +152,7 @@ public class Dragon : MonoBehaviour
 				// Only fires when the dragon has descended below 1.5 units.
 				if (gameObject.transform.position.y < 1.5f) {
 					if (!Physics.Linecast(gameObject.transform.position, hostile.transform.position + Vector3.up*0.5f, 
-						LayerMaskHelper.OnlyIncluding(new int[] {9}))) {
+						LayerMaskHelper.OnlyIncluding(new int[] {Layers.PLAYER}))) {
 						
 						Vector3 direction = (hostile.transform.position - gameObject.transform.position).normalized;
 						

@@ -60,7 +60,7 @@ public class Exit : MonoBehaviour {
 	
         // A layer 10 collider also triggers the exit, but only while win is false, so it cannot
         // fire twice. A Player tag passes even after a win.
-        if (collider.tag=="Player"||(collider.gameObject.layer==10&&!win)) {
+        if (collider.tag=="Player"||(collider.gameObject.layer==Layers.HEAD&&!win)) {
 					
 			if(engine.level is Mayan2Level){
 				_Steam.setSimpleAchievement("ACH_LEVEL5");

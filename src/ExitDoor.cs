@@ -87,7 +87,7 @@ public class ExitDoor : MonoBehaviour {
 						
 				// The door breaks only when nothing on layer 12 lies between the player and a
 				// point half a unit left of the door, both taken at height 1.2.
-				if(!Physics.Linecast(playerPos, doorPos, LayerMaskHelper.OnlyIncluding(new int[]{12}))){
+				if(!Physics.Linecast(playerPos, doorPos, LayerMaskHelper.OnlyIncluding(new int[]{Layers.Wall}))){
 							
 					broken=true;
 					Invoke("breakDoor", 1.5f);

@@ -236,11 +236,11 @@ public class MobCombatController : MonoBehaviour
 			}
 			
 			Collider[] hitColliders = Physics.OverlapSphere(gameObject.transform.position, 2f, LayerMaskHelper.OnlyIncluding(new int[] {
-				9, 
-				13, 
-				14, 
-				15, 
-				19
+				Layers.PLAYER, 
+				Layers.DYNAMIC_ENVIRONMENT, 
+				(int)GlobalLayers.LayerName.SortedItem, 
+				(int)GlobalLayers.LayerName.SortedEnvironment, 
+				Layers.MOB
 			}));
 			
 			foreach(Collider hitCollider in hitColliders)
@@ -500,8 +500,8 @@ public class MobCombatController : MonoBehaviour
 					// arrow flies straight along its own forward.
 					if (!Physics.Linecast(transform.position + (new Vector3(0f, eyesightHeight, 0f)), 
 						shootTarget.transform.position + (new Vector3(0f, eyesightHeight, 0f)), LayerMaskHelper.OnlyIncluding(new int[] {
-						12, 
-						13
+						Layers.Wall, 
+						Layers.Floor
 					})))
 					{
 						Vector3 headingNormalized = (shootTarget.transform.position - transform.position).normalized;

@@ -94,8 +94,8 @@ public class MobJumpController : MonoBehaviour
 		// The ray starts 0.03 above the feet and reaches 0.1 down, checking only layers 12 and 13.
 		return Physics.Raycast(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.03f, gameObject.transform.position.z), 
 			-Vector3.up, JUMP_COOLDOWN, LayerMaskHelper.OnlyIncluding(new int[] {
-			12, 
-			13
+			Layers.Wall, 
+			Layers.Floor
 		}));
 	}
 }

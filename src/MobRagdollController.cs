@@ -154,7 +154,7 @@ public class MobRagdollController : MonoBehaviour {
             }
 
             if (go.collider != null) {
-                go.collider.gameObject.layer = 13;
+                go.collider.gameObject.layer = Layers.DYNAMIC_ENVIRONMENT;
                 go.collider.gameObject.tag = "SmallObstacle";
                 // This assumes the template bone has a collider whenever this bone does.
                 go.collider.material = other.collider.material;

@@ -14,7 +14,7 @@ public class OneShotBody : MonoBehaviour {
 				collision.collider.attachedRigidbody.gameObject.GetComponent<MobBehaviourController>().getCoin(transform.Find("coin").GetComponent<CoinDrop>().coinValue);
 				Destroy(gameObject);
 			}
-		} else if (!collided && collision.collider.gameObject.layer == 12) {
+		} else if (!collided && collision.collider.gameObject.layer == Layers.Wall) {
 			collided = true;
 			if (gameObject.name.Contains("coin")) {
 				Invoke("destroyBody", Random.Range(0.5f, 1f));

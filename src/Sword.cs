@@ -50,12 +50,12 @@ public class Sword : MonoBehaviour {
 	/// yields one frame after clearing the per-swing dictionaries.
 	/// </summary>
 	public IEnumerator instantAttack() {
-		RaycastHit[] hits = Physics.SphereCastAll(new Vector3(owner.transform.position.x, owner.transform.position.y + 0.5f, owner.transform.position.z),radius,owner.transform.forward,range,LayerMaskHelper.OnlyIncluding(new int[]{9, 19, 12, 13})); //Pretty accurate. We're not including obstacle, otherwise the boss loses.
+		RaycastHit[] hits = Physics.SphereCastAll(new Vector3(owner.transform.position.x, owner.transform.position.y + 0.5f, owner.transform.position.z),radius,owner.transform.forward,range,LayerMaskHelper.OnlyIncluding(new int[]{Layers.PLAYER, Layers.MOB, Layers.Wall, Layers.DYNAMIC_ENVIRONMENT})); //Pretty accurate. We're not including obstacle, otherwise the boss loses.
 
 		List<Collider> targets = new List<Collider>();
 		// The overlap catches colliders already inside the sphere at the start, which
 		// SphereCastAll does not report. A collider found by both calls is added to targets only once.
-		Collider[] overlaps = Physics.OverlapSphere(new Vector3(owner.transform.position.x, owner.transform.position.y + 0.5f, owner.transform.position.z),radius,LayerMaskHelper.OnlyIncluding(new int[]{9, 19, 12, 13})); //Pretty accurate. We're not including obstacle, otherwise the boss loses.
+		Collider[] overlaps = Physics.OverlapSphere(new Vector3(owner.transform.position.x, owner.transform.position.y + 0.5f, owner.transform.position.z),radius,LayerMaskHelper.OnlyIncluding(new int[]{Layers.PLAYER, Layers.MOB, Layers.Wall, Layers.DYNAMIC_ENVIRONMENT})); //Pretty accurate. We're not including obstacle, otherwise the boss loses.
 		foreach (Collider overlap in overlaps) {
 			targets.Add(overlap);
 		}

@@ -22,7 +22,7 @@ public class UseLastGoalAction : Node {
 
 		// Both ends are raised to eye height, so low clutter doesn't count; a hit on layers 12 or
 		// 13 means the goal is hidden.
-		if (Physics.Linecast(eyesight, goal, LayerMaskHelper.OnlyIncluding(12, 13))) {
+		if (Physics.Linecast(eyesight, goal, LayerMaskHelper.OnlyIncluding(Layers.Wall, Layers.Floor))) {
 			return C.FAIL;
 		} else if ((goalPos - blackboard.parent.transform.position).sqrMagnitude <= goalReachProximity){
 			blackboard.things.Remove(goalName);

@@ -69,7 +69,7 @@ public class Waypoint : MonoBehaviour, AStarNode
 			if(
 				otherWaypoint != gameObject && 
 				!Physics.Linecast(gameObject.transform.position, otherWaypoint.transform.position, 
-					LayerMaskHelper.OnlyIncluding(12, 13))
+					LayerMaskHelper.OnlyIncluding(Layers.Wall, Layers.Floor))
 			)
 			{
 				candidateNeighbours.Add(otherWaypoint);

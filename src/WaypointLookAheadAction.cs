@@ -25,7 +25,7 @@ public class WaypointLookAheadAction : Node {
 
 			// This ray ends at the waypoint's own position, not raised to eye height like the
 			// start.
-			if (Physics.Linecast(eyesight, waypoint.transform.position, LayerMaskHelper.OnlyIncluding(12, 13))) {
+			if (Physics.Linecast(eyesight, waypoint.transform.position, LayerMaskHelper.OnlyIncluding(Layers.Wall, Layers.Floor))) {
 				// failure = this waypoint is NOT visible yet, so we want to use the normal A*
 				return C.FAIL;
 			} else {

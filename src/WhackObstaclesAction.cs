@@ -24,7 +24,7 @@ public class WhackObstaclesAction : Node {
 			Vector3 foot = new Vector3(blackboard.parent.transform.position.x, blackboard.parent.transform.position.y + footHeight, blackboard.parent.transform.position.z);
 			
 			// getting everything in the way
-			RaycastHit[] hits = Physics.SphereCastAll(new Ray(foot, blackboard.parent.transform.forward), rayThickness * 0.5f, rayDistance, LayerMaskHelper.OnlyIncluding(13));
+			RaycastHit[] hits = Physics.SphereCastAll(new Ray(foot, blackboard.parent.transform.forward), rayThickness * 0.5f, rayDistance, LayerMaskHelper.OnlyIncluding(Layers.DYNAMIC_ENVIRONMENT));
 			
 			foreach (RaycastHit hit in hits) {
 				Rigidbody body = hit.collider.attachedRigidbody;
