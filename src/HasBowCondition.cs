@@ -17,9 +17,9 @@ public class HasBowCondition : Node {
 		}
 
 		if (combat.bow != null) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

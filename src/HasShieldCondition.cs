@@ -17,9 +17,9 @@ public class HasShieldCondition : Node {
 		}
 
 		if (combat.shield != null) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -17,9 +17,9 @@ public class HasStaffCondition : Node {
 		}
 
 		if (combat.staff != null) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -17,9 +17,9 @@ public class HasSwordCondition : Node {
 		}
 
 		if (combat.sword != null) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -11,6 +11,6 @@ public class IsBoolCondition : Node {
 	public override int run(Blackboard blackboard) {
 		// The key must exist and hold a boxed bool; a missing key or another type throws instead
 		// of failing.
-		return (bool)blackboard.things[fieldName] == fieldValue ? 1 : 0;
+		return (bool)blackboard.things[fieldName] == fieldValue ? C.SUCCESS : C.FAIL;
 	}
 }

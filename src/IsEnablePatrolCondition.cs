@@ -8,8 +8,8 @@ public class IsEnablePatrolCondition : Node {
 	public override int run(Blackboard blackboard) {
 		// Reads the patrol flag straight from the behaviour, so no blackboard key is needed.
 		if (blackboard.behaviour.enablePatrol) {
-			return 1;
+			return C.SUCCESS;
 		}
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -8,8 +8,8 @@ public class IsHitCondition : Node {
 	public override int run(Blackboard blackboard) {
 		// Succeeds only while the behaviour reports a fresh hit.
 		if (blackboard.behaviour.getJustHit()) {
-			return 1;
+			return C.SUCCESS;
 		}
-		return 0;
+		return C.FAIL;
 	}
 }

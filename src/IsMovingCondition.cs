@@ -15,9 +15,9 @@ public class IsMovingCondition : Node {
 		// Only forward speed counts as moving; zero or negative vertical speed fails, and sideways
 		// speed is ignored.
 		if (movement.verticalSpeed > 0) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

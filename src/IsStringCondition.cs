@@ -11,6 +11,6 @@ public class IsStringCondition : Node {
 	public override int run(Blackboard blackboard) {
 		// Uses string equality by value, so two nulls match; the key must exist or the lookup
 		// throws.
-		return (string)blackboard.things[fieldName] == fieldValue ? 1 : 0;
+		return (string)blackboard.things[fieldName] == fieldValue ? C.SUCCESS : C.FAIL;
 	}
 }

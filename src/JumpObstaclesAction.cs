@@ -52,6 +52,6 @@ public class JumpObstaclesAction : Node {
 			blackboard.behaviour.unsprint();
 		}
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -10,6 +10,6 @@ public class LoggerAction : Node {
 	public override int run(Blackboard blackboard) {
 		// Always succeeds, so it can sit in a sequence without changing the result.
 		Debug.Log(message);
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -15,9 +15,9 @@ public class LowHealthCondition : Node {
 
 		// The threshold is inclusive: with the default 1, hp of 1 or less counts as low.
 		if (mob.hp <= threshold) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -35,12 +35,12 @@ public class MobInAimCondition : Node {
 						// The ray is only drawn in the editor view for debugging and does not
 						// affect the result.
 						Debug.DrawRay(eyesight, blackboard.parent.transform.forward * maximumEyesight, Color.red);
-						return 1;
+						return C.SUCCESS;
 					}
 				}
 			}
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

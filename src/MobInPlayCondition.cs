@@ -14,9 +14,9 @@ public class MobInPlayCondition : Node {
 
 		// Succeeds only while the mob is in play.
 		if (mob.inPlay) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

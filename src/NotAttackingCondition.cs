@@ -14,8 +14,8 @@ public class NotAttackingCondition : Node {
 
 		// Inverted check: fails (0) while attacking, succeeds (1) otherwise.
 		if (combat.isAttackingState) {
-			return 0;
+			return C.FAIL;
 		}
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -11,8 +11,8 @@ public class NotNullCondition : Node {
 		// A missing key and a stored null both fail, so this is safe to call before the key is
 		// written.
 		if (blackboard.things.ContainsKey(fieldName) && blackboard.things[fieldName] != null) {
-			return 1;
+			return C.SUCCESS;
 		}
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -20,9 +20,9 @@ public class PathBehindBlockedCondition : Node {
 			Layers.Floor,
 			Layers.Wall,
 		}))) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

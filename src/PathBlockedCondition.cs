@@ -19,9 +19,9 @@ public class PathBlockedCondition : Node {
 			Layers.Floor,
 			Layers.Wall,
 		}))) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -23,7 +23,7 @@ public class PathfindWaypointsAction : Node {
 
 		// A path of zero or one node fails, so start equal to end, or no route, writes nothing.
 		if (nodes.Count <= 1) {
-			return 0;
+			return C.FAIL;
 		}
 
 		List<GameObject> waypoints = new List<GameObject>();
@@ -36,6 +36,6 @@ public class PathfindWaypointsAction : Node {
 		// The list includes the start waypoint as its first entry and replaces any earlier route.
 		blackboard.things[waypointsName] = waypoints;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -16,6 +16,6 @@ public class PlaySoundAction : Node {
 		// through.
 		SoundPlayer.Play3DSound(soundPath, lower, upper, base.gameObject.transform.position, groupName, delay, true, -1f, -1f, 0.0f, -1f, 22000f, -1f, blackboard.behaviour.maxDistance, 0.0f, false, false, true, true, true, true, false);
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

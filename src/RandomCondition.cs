@@ -12,9 +12,9 @@ public class RandomCondition : Node {
 		// Inclusive compare: threshold 0.5 passes about half the time, 1 always and a negative
 		// value never.
 		if (UnityEngine.Random.Range(0f, 1f) <= threshold) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

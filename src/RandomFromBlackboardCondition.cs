@@ -12,9 +12,9 @@ public class RandomFromBlackboardCondition : Node {
 		// The key must hold a boxed float; a double or int there makes the unboxing cast throw.
 		float th = (float)blackboard.things[threshold];
 		if (UnityEngine.Random.Range(0f, 1f) <= th) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

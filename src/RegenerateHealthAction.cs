@@ -19,6 +19,6 @@ public class RegenerateHealthAction : Node {
 			mob.hp = mob.maxHp;
 		}
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

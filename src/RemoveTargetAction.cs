@@ -13,6 +13,6 @@ public class RemoveTargetAction : Node {
 		// empty.
 		blackboard.things[target] = null;
 		blackboard.things[goal] = null;
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -62,6 +62,6 @@ public class RepelSidesAction : Node {
 			}
 		}
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

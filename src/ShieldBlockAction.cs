@@ -8,6 +8,6 @@ public class ShieldBlockAction : Node {
 	public override int run(Blackboard blackboard) {
 		// Always succeeds; the shield stays raised until an unblock action runs.
 		blackboard.behaviour.block();
-		return 1;
+		return C.SUCCESS;
 	}
 }

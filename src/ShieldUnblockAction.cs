@@ -8,6 +8,6 @@ public class ShieldUnblockAction : Node {
 	public override int run(Blackboard blackboard) {
 		// Always succeeds, even if no block was active.
 		blackboard.behaviour.unblock();
-		return 1;
+		return C.SUCCESS;
 	}
 }

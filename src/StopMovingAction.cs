@@ -8,6 +8,6 @@ public class StopMovingAction : Node {
 	public override int run(Blackboard blackboard) {
 		// Clears both forward and sideways speed.
 		blackboard.behaviour.setSpeed(0.0f, 0.0f);
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -12,6 +12,6 @@ public class StrafeAction : Node {
 		float dir = ((float)blackboard.things[dirName]);
 		blackboard.behaviour.setHorizontalSpeed(dir);
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -7,6 +7,6 @@ public class SuccessAction : Node {
 
 	public override int run(Blackboard blackboard) {
 		// Always succeeds; useful as a fallback leaf.
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -8,6 +8,6 @@ public class SwordAttackAction : Node {
 	public override int run(Blackboard blackboard) {
 		// Always succeeds at once; the attack itself is run by the behaviour.
 		blackboard.behaviour.attack();
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -39,6 +39,6 @@ public class TargetAlertedMobsAction : Node {
 			}
 		}
 
-		return stored.Count > 0 ? 1 : 0;
+		return stored.Count > 0 ? C.SUCCESS : C.FAIL;
 	}
 }

@@ -14,9 +14,9 @@ public class TargetAttackingCondition : Node {
 		MobCombatController combat = target.GetComponent<MobCombatController>();
 
 		if (combat.isAttackingState) {
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -16,6 +16,6 @@ public class TargetAvatarAction : Node {
 		}
 		// Writes null when no avatar exists, and still succeeds.
 		blackboard.things[targetName] = avatar;
-		return 1;
+		return C.SUCCESS;
 	}
 }

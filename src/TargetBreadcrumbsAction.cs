@@ -17,12 +17,12 @@ public class TargetBreadcrumbsAction : Node {
 		Vector3 eyesight = new Vector3(blackboard.parent.transform.position.x, blackboard.parent.transform.position.y + eyesightHeight, blackboard.parent.transform.position.z);
 		GameObject obj = (GameObject)blackboard.things[targetName];
 		if (obj == null) {
-			return 0;
+			return C.FAIL;
 		}
 
 		MobBreadcrumber breadcrumber = obj.GetComponent<MobBreadcrumber>();
 		if (breadcrumber == null) {
-			return 0;
+			return C.FAIL;
 		}
 		foreach (GameObject breadcrumb in breadcrumber.trail) {
 			// Destroyed breadcrumbs can stay in the trail and are skipped.
@@ -36,10 +36,10 @@ public class TargetBreadcrumbsAction : Node {
 				Layers.Wall,
 			}))) {
 				blackboard.things[breadcrumbName] = breadcrumb;
-				return 1;
+				return C.SUCCESS;
 			}
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -14,9 +14,9 @@ public class TargetDeadCondition : Node {
 		// dead target; a target without Mob throws.
 		if (target == null || target.GetComponent<Mob>().hp <= 0) {
 			blackboard.things[targetName] = null;
-			return 1;
+			return C.SUCCESS;
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

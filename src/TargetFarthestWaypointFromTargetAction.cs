@@ -25,7 +25,7 @@ public class TargetFarthestWaypointFromTargetAction : Node {
 	public override int run(Blackboard blackboard) {
 		GameObject target = (GameObject)blackboard.things[targetName];
 		if (target == null) {
-			return 0;
+			return C.FAIL;
 		}
 
 		Vector3 eyesight = new Vector3(blackboard.parent.transform.position.x, blackboard.parent.transform.position.y + eyesightHeight, blackboard.parent.transform.position.z);
@@ -59,6 +59,6 @@ public class TargetFarthestWaypointFromTargetAction : Node {
 		// Writes null and still succeeds when no waypoint is in sight.
 		blackboard.things[waypointName] = farthestWaypoint;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

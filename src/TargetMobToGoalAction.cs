@@ -13,6 +13,6 @@ public class TargetMobToGoalAction : Node {
 		// Stores a copy of the position now, so the goal does not follow the target later; a null
 		// target throws.
 		blackboard.things[goalName] = target.transform.position;
-		return 1;
+		return C.SUCCESS;
 	}
 }

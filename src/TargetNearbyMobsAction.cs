@@ -81,6 +81,6 @@ public class TargetNearbyMobsAction : Node {
 		}
 
 		// A mob listed under both its name and its group can be added twice.
-		return targets.Count > 0 ? 1 : 0;
+		return targets.Count > 0 ? C.SUCCESS : C.FAIL;
 	}
 }

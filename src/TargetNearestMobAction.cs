@@ -25,6 +25,6 @@ public class TargetNearestMobAction : Node {
 
 		blackboard.things[targetName] = target;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

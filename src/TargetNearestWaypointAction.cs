@@ -46,10 +46,10 @@ public class TargetNearestWaypointAction : Node {
 		}
 
 		if (nearestWaypoint == null) {
-			return 0;
+			return C.FAIL;
 		}
 		blackboard.things[waypointName] = nearestWaypoint;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -51,10 +51,10 @@ public class TargetNearestWaypointToTargetAction : Node {
 		}
 
 		if (nearestWaypoint == null) {
-			return 0;
+			return C.FAIL;
 		}
 		blackboard.things[waypointName] = nearestWaypoint;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -16,7 +16,7 @@ public class TargetNextWaypointAction : Node {
 
 		List<GameObject> waypoints = (List<GameObject>)blackboard.things[routeName];
 		if (waypoints.Count <= 0) {
-			return 0;
+			return C.FAIL;
 		}
 
 		GameObject waypoint = waypoints[0];
@@ -24,6 +24,6 @@ public class TargetNextWaypointAction : Node {
 		waypoints.RemoveAt(0);
 		blackboard.things[waypointName] = waypoint;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -22,6 +22,6 @@ public class TargetRandomWaypointAction : Node {
 
 		blackboard.things[waypointName] = waypoint;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

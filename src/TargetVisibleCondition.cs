@@ -18,8 +18,8 @@ public class TargetVisibleCondition : Node {
 			Layers.Floor,
 			Layers.Wall,
 		}))) {
-			return 1;
+			return C.SUCCESS;
 		}
-		return 0;
+		return C.FAIL;
 	}
 }

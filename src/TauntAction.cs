@@ -10,6 +10,6 @@ public class TauntAction : Node {
 	public override int run(Blackboard blackboard) {
 		// Always succeeds at once; the animation name is passed to the behaviour.
 		blackboard.behaviour.taunt(animationName);
-		return 1;
+		return C.SUCCESS;
 	}
 }

@@ -12,6 +12,6 @@ public class UpdateBoolAction : Node {
 		// Stores the value boxed; read it back with a bool cast.
 		blackboard.things[fieldName] = fieldValue;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

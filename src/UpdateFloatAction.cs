@@ -12,6 +12,6 @@ public class UpdateFloatAction : Node {
 		// Stored as a boxed float, matching the float casts used by the readers.
 		blackboard.things[fieldName] = fieldValue;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

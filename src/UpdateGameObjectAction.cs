@@ -12,6 +12,6 @@ public class UpdateGameObjectAction : Node {
 		// Stores the scene reference, which may be null.
 		blackboard.things[fieldName] = fieldValue;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

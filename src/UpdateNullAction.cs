@@ -11,6 +11,6 @@ public class UpdateNullAction : Node {
 		// Keeps the key with a null value, so NotNull fails on it.
 		blackboard.things[fieldName] = null;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

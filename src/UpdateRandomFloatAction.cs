@@ -14,6 +14,6 @@ public class UpdateRandomFloatAction : Node {
 		// The float overload includes both ends: by default any value from 0.75 to 1.2.
 		blackboard.things[fieldName] = UnityEngine.Random.Range(lower, upper);
 
-		return 1;
+		return C.SUCCESS;
 	}
 }

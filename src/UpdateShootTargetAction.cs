@@ -12,6 +12,6 @@ public class UpdateShootTargetAction : Node {
 		// missing key still throws.
 		var target = blackboard.things[targetName] as GameObject;
 		blackboard.behaviour.updateShootTarget(target);
-		return 1;
+		return C.SUCCESS;
 	}
 }

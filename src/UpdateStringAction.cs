@@ -12,6 +12,6 @@ public class UpdateStringAction : Node {
 		// A null value is stored as-is and matches a null in IsStringCondition.
 		blackboard.things[fieldName] = fieldValue;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }
