@@ -21,8 +21,8 @@ public class MobInAimCondition : Node {
 		// Floor is in the mask so ground in front blocks the aim; the 0.5 radius makes the aim a
 		// 1-unit-wide tube.
 		if (Physics.SphereCast(eyesight, 0.5f, blackboard.parent.transform.forward, out hit, maximumEyesight, LayerMaskHelper.OnlyIncluding(new int[] {
-			(int)Layers.Floor,
-			(int)Layers.Mob,
+			Layers.Floor,
+			Layers.Mob,
 		}))) {
 			// targeting enemy
 			if (hit.collider.attachedRigidbody != null) {
@@ -35,12 +35,12 @@ public class MobInAimCondition : Node {
 						// The ray is only drawn in the editor view for debugging and does not
 						// affect the result.
 						Debug.DrawRay(eyesight, blackboard.parent.transform.forward * maximumEyesight, Color.red);
-						return 1;
+						return C.SUCCESS;
 					}
 				}
 			}
 		}
 
-		return 0;
+		return C.FAIL;
 	}
 }

@@ -24,8 +24,8 @@ public class TargetNearestWaypointAction : Node {
 		List<GameObject> waypoints = System.Linq.Enumerable.ToList(gameState.activatedWaypoints.Keys);
 		foreach (GameObject waypoint in waypoints) {
 			if (!Physics.Linecast(eyesight, waypoint.transform.position, LayerMaskHelper.OnlyIncluding(new int[] {
-				(int)Layers.Floor,
-				(int)Layers.Wall,
+				Layers.Floor,
+				Layers.Wall,
 			}))) {
 				validWaypoints.Add(waypoint);
 			}
@@ -46,10 +46,10 @@ public class TargetNearestWaypointAction : Node {
 		}
 
 		if (nearestWaypoint == null) {
-			return 0;
+			return C.FAIL;
 		}
 		blackboard.things[waypointName] = nearestWaypoint;
 
-		return 1;
+		return C.SUCCESS;
 	}
 }
