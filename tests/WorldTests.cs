@@ -113,11 +113,12 @@ public class WorldTests {
 	}
 
 	[Fact]
-	public void aKeepWithFewerFreeRoomsThanZonesStillFinishes() {
+	public async Task aKeepWithFewerFreeRoomsThanZonesStillFinishes() {
 		reset();
 		// Two rooms besides the start and the finish leave fewer free rooms than a TinyKeep's three zones.
-		WorldModel world = null;
-		Assert.True(Task.Run(() => world = generate("Tarnby", 1, 2)).Wait(TimeSpan.FromSeconds(30)), "generation froze");
+		Task<WorldModel> generating = Task.Run(() => generate("Tarnby", 1, 2));
+		Assert.True(await Task.WhenAny(generating, Task.Delay(TimeSpan.FromSeconds(30))) == generating, "generation froze");
+		WorldModel world = await generating;
 		Assert.True(world.zones.Count < DunGenConfig.NUM_ZONES[1]);
 		foreach(WorldRoom room in world.rooms) Assert.True(world.coreRooms.ContainsKey(room) || room.zone != null);
 	}
