@@ -28,7 +28,7 @@ public class ArrowTrap : MonoBehaviour {
 				fired = true;
 				SoundPlayer.Play3DSound("NewGame/SFX/sfx_arrow_trap", 1, //priority
 				                        1, //max
-				                        gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+				                        gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 				arrow.rigidbody.isKinematic = false;
 				float arrowSpeed = 15;
 				arrow.rigidbody.velocity = arrow.transform.forward * arrowSpeed;

@@ -41,10 +41,10 @@ public class Beacon : Interactor {
 		iTween.MoveTo(top, iTween.Hash("time", 5f, "z", -0.3092024f, "isLocal", true, "easetype", "linear"));
 		Shake.smaller();	
 		CR.getInstance().startCoroutine(Shake.bumpy3);
-		SoundPlayer.Play3DSound("NewGame/SFX/sfx_beacon_stonemove", 1, 1, gameObject.transform.position, "beacon", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound("NewGame/SFX/sfx_beacon_stonemove", 1, 1, gameObject.transform.position, "beacon", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		yield return new WaitForSeconds(5);
 		Shake.medium();
-		SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, "beacon_lock", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, "beacon_lock", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		
 		GameObject avatar = GameObject.Find("avatar");
 		// Sets the level result before spawning the exit trigger on the avatar.
@@ -113,7 +113,7 @@ public class Beacon : Interactor {
 					CR.getInstance().startCoroutine(activate);
 				}
 			} else {
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_lock", 1, 1, transform.position, "default", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_lock", 1, 1, transform.position, "default", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 				MessageScreen.post(Strings.BUFF_USE[3], 1f, 2f, 0.5f, false, 0, false, 1);
 			}
 		}
@@ -125,17 +125,17 @@ public class Beacon : Interactor {
 
 		fader.targetIntensity = 8;
 		
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_beacon_magic_s", 1, 1, "beacon", 0, 0, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_beacon_magic_s", 1, 1, "beacon", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 		
 		yield return new WaitForSeconds(2);
 		Shake.smaller();	
 		CR.getInstance().startCoroutine(Shake.bumpy3);
 		// Raises the platform over 5 seconds, two seconds after the glow starts.
 		iTween.MoveTo(top, iTween.Hash("time", 5f, "z", 0.01363638f, "isLocal", true, "easetype", "linear"));
-		SoundPlayer.Play3DSound("NewGame/SFX/sfx_beacon_stonemove", 1, 1, gameObject.transform.position, "beacon", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound("NewGame/SFX/sfx_beacon_stonemove", 1, 1, gameObject.transform.position, "beacon", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		yield return new WaitForSeconds(5);
 		Shake.medium();
-		SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, "beacon_lock", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, "beacon_lock", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 	}
 	
 	void OnTriggerExit(Collider other) {

@@ -40,7 +40,7 @@ public class BlastDoor : MonoBehaviour {
 				// or voice line.
 				if (securityLight.allowed) {
 					iTween.MoveTo(door, iTween.Hash("y", 0.01575893f, "islocal", true, "time", 1f));
-					SoundPlayer.Play3DSound("NewGame/SFX/sfx_secretdoor_open", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+					SoundPlayer.Play3DSound("NewGame/SFX/sfx_secretdoor_open", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 				} else {
 					_Steam.setSimpleAchievement("ACH_DEVELOPER");
 					securityLight.allow();
@@ -49,19 +49,19 @@ public class BlastDoor : MonoBehaviour {
 					iTween.MoveTo(door, iTween.Hash("y", 0.01575893f, "islocal", true, "time", 1f, "delay", 1f));
 					MessageScreen.post(Strings.BLAST_DOOR_GRANT, 1f, 2, 1, false, 0, true, 1);
 					Shake.smaller();
-					SoundPlayer.Play3DSound("NewGame/SFX/sfx_buzzer_granted", 1, 1, gameObject.transform.position, "default", 0, true, 0, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
-					SoundPlayer.Play3DSound("NewGame/SFX/sfx_secretdoor_open", 1, 1, gameObject.transform.position, "default", 1.0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
-					SoundPlayer.Play2DSound("Voice/dia_access_granted_s", 1, 1, "access_voice", 1.0, 0, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+					SoundPlayer.Play3DSound("NewGame/SFX/sfx_buzzer_granted", 1, 1, gameObject.transform.position, "default", 0, true, 0, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
+					SoundPlayer.Play3DSound("NewGame/SFX/sfx_secretdoor_open", 1, 1, gameObject.transform.position, "default", 1.0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
+					SoundPlayer.Play2DSound("Voice/dia_access_granted_s", 1, 1, "access_voice", 1.0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 				}
 			} else {
 				Shake.smaller();
 				securityLight.deny();
 				MessageScreen.post(Strings.BLAST_DOOR_DENY, 1f, 2, 0f, false, 0, true, 1);
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_buzzer_denied", 1, 1, gameObject.transform.position, "default", 0, true, 0, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_buzzer_denied", 1, 1, gameObject.transform.position, "default", 0, true, 0, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 				
 				// Avoids stacking the denied voice line while a previous one is still playing.
 				if (deniedSound == null || !deniedSound.audio.isPlaying) {
-					deniedSound = SoundPlayer.Play2DSound("Voice/dia_access_denied_s", 1, 1, "access_voice", 0, 0, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+					deniedSound = SoundPlayer.Play2DSound("Voice/dia_access_denied_s", 1, 1, "access_voice", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 				}
 				
 			}
@@ -72,7 +72,7 @@ public class BlastDoor : MonoBehaviour {
 		// The door only closes on exit once access has been granted.
 		if (collider.tag == "Player" && securityLight.allowed) {
 			iTween.MoveTo(door, iTween.Hash("y", 0f, "islocal", true, "time", 1f));
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_secretdoor_close", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_secretdoor_close", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		}
 	}
 }

@@ -40,7 +40,7 @@ public class Burner : MonoBehaviour
 					{
 						mobState.isBurning = true;
 						SoundPlayer.Play3DSound("NewGame/SFX/sfx_firetrap", 1, 4, gameObject.transform.position, "fire_trap",
-							0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+							0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 						// A wildfire burner uses the same prefab path with "_green" added; any
 						// other burner uses the plain path.
 						GameObject particles = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/mob_fire" + (wildfire ? "_green" : string.Empty));

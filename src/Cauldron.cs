@@ -96,7 +96,7 @@ public class Cauldron : Interactor
 	/// </summary>
 	IEnumerator shine()
 	{
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_shrine_s", 1, 1, "shrine", 0, -1, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_shrine_s", 1, 1, "shrine", 0, -1, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 		liquidLight.targetIntensity = 8;
 		yield return new WaitForSeconds(1);
 		liquidLight.targetIntensity = 0;

@@ -37,7 +37,7 @@ public class CellDoor : Interactor
             opened = true;
 			// Because opened stops a second call, isOpen only ever goes from false to true here.
 			isOpen = !isOpen;
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_prison_door_open", 1, 1, transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_prison_door_open", 1, 1, transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
             // The two leaves swing in opposite directions about local y, each by 82 degrees.
             iTween.RotateTo(leftDoor, iTween.Hash("y", isOpen ? -OPEN_DOOR_ANGLE : 0, "isLocal", true, "time", 2.0f));
             iTween.RotateTo(rightDoor, iTween.Hash("y", isOpen ? OPEN_DOOR_ANGLE : 0, "isLocal", true, "time", 2.0f));

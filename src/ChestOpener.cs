@@ -30,7 +30,7 @@ public class ChestOpener : MonoBehaviour
 		if (!chestState.isOpen && collider.tag == "Player")
 		{
 			chestState.isOpen = true;
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_chest_open", 1, 1, chest.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_chest_open", 1, 1, chest.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 			chest.animation[openAnimationName].speed = 0.33f;
 			chest.animation.Play(openAnimationName);
 			Shake.smaller();
@@ -42,7 +42,7 @@ public class ChestOpener : MonoBehaviour
 			}
 			else if (UnityEngine.Random.Range(0f, 1f) <= 0.75f)
 			{
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_treasure_open", 1, 1, chest.transform.position, "default", 0.5f, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_treasure_open", 1, 1, chest.transform.position, "default", 0.5f, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 				// Random.Range with ints excludes the upper bound, so this drops 5 to 14 coins.
 				// Each is worth 2, giving 10 to 28 gold before the mobile doubling.
 				int coins = UnityEngine.Random.Range(5, 15);
@@ -75,7 +75,7 @@ public class ChestOpener : MonoBehaviour
 	void showContent()
 	{
 		iTween.MoveBy(chestState.content, iTween.Hash("amount", new Vector3(0, 1f, 0), "time", 2f, "easeType", "easeOutSine"));
-		SoundPlayer.Play3DSound(chestState.content.GetComponent<Item>().collectSoundName, 1, 1, chest.transform.position, "chest_collect", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+		SoundPlayer.Play3DSound(chestState.content.GetComponent<Item>().collectSoundName, 1, 1, chest.transform.position, "chest_collect", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 		Invoke("sendContentToPlayer", 2f);
 		Invoke("collectItem", 1f);
 		// Each chest item raises the cap on concurrent mobs by levelIncrement.

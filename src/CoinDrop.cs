@@ -8,7 +8,7 @@ public class CoinDrop : MonoBehaviour
     {
         if (c.gameObject.tag == "Player")
         {
-            SoundPlayer.Play3DSound("NewGame/SFX/sfx_coins_pickup", 1, 9, gameObject.transform.position, "default", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+            SoundPlayer.Play3DSound("NewGame/SFX/sfx_coins_pickup", 1, 9, gameObject.transform.position, "default", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 
 			// On mobile every pickup counts double, so a chest coin worth 2 gives 4.
 			int multipleAmount = 1;

@@ -28,8 +28,8 @@ public class CraterTrap : MonoBehaviour
                 lightFader.targetIntensity = 2f;
                 particles.GetComponent<ParticleSystem>().Play();
                 Shake.smaller();
-                SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_crash", 1, 3, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_boom", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_crash", 1, 3, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_boom", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 				foreach (Collider mob in stepped)
 				{
 					// A destroyed collider compares equal to null in Unity, so entries for

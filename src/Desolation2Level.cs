@@ -141,7 +141,7 @@ public class Desolation2Level : Level
 			
     		GameObject portal = GameObject.Find("master_portal");
 			
-			SoundPlayer.Play3DSound("NewGame/Enemy/mob_teleport_end", 2, 2, portal.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound("NewGame/Enemy/mob_teleport_end", 2, 2, portal.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true, false);
 			
 			yield return new WaitForSeconds(0.5f);
 			

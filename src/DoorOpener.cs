@@ -54,7 +54,7 @@ public class DoorOpener : MonoBehaviour
 			iTween.MoveTo(rightDoor, iTween.Hash("time", closeTime, "x", previousRightDoorX, "isLocal", true, "easetype", "easeInOutSine"));
 			yield return new WaitForSeconds(closeTime);
 			Shake.medium();
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, transform.position, groupName, 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, transform.position, groupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 	}
 
     // Use this for initialization
@@ -125,8 +125,8 @@ public class DoorOpener : MonoBehaviour
                     doorState.isOpen = true;
                     if (!sliding)
                     {
-                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_open", 1, 1, transform.position, "magic_door", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
-                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_wooden_door_open", 1, 2, transform.position, groupName, 0.85f, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_open", 1, 1, transform.position, "magic_door", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
+                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_wooden_door_open", 1, 2, transform.position, groupName, 0.85f, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
                         // The animation and the wooden door sound both wait 0.85 seconds. That is
                         // the time the crystal takes to shrink, so the door opens once the crystal
                         // has gone.
@@ -134,8 +134,8 @@ public class DoorOpener : MonoBehaviour
                     }
                     else
                     {
-                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_open", 1, 1, transform.position, "magic_door", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
-                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_stone_drop", 3, 3, transform.position, "stone_door_locked", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_open", 1, 1, transform.position, "magic_door", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
+                        SoundPlayer.Play3DSound("NewGame/SFX/sfx_stone_drop", 3, 3, transform.position, "stone_door_locked", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
                         CR.getInstance().startCoroutine(slideDoor, 0.85f, false);
                     }
                     iTween.ScaleTo(doorState.lockCrystal.transform.Find("bitgem").gameObject, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.85f));
@@ -164,13 +164,13 @@ public class DoorOpener : MonoBehaviour
                     {
                         if (!sliding)
                         {
-                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_lock", 1, 1, transform.position, "default", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
-                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_wooden_door_locked", 1, 1, transform.position, "zone_door_locked", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_lock", 1, 1, transform.position, "default", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
+                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_wooden_door_locked", 1, 1, transform.position, "zone_door_locked", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
                         }
                         else
                         {
-                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_lock", 1, 1, transform.position, "default", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
-                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_stone_drop", 3, 3, transform.position, "stone_door_locked", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_magic_door_lock", 1, 1, transform.position, "default", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
+                            SoundPlayer.Play3DSound("NewGame/SFX/sfx_stone_drop", 3, 3, transform.position, "stone_door_locked", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
                         }
                         string zone = "[" + doorState.lockedZone.zoneName.Substring(0, 1).ToUpper() + "] " + doorState.lockedZone.zoneName.Substring(0, 1).ToUpper() + doorState.lockedZone.zoneName.Substring(1);
                         MessageScreen.post(Strings.ZONE_LOCKED_DOOR + zone + Strings.ZONE_ENERGY, 1f, 2f, 0.5f, false, 0, false);
@@ -185,12 +185,12 @@ public class DoorOpener : MonoBehaviour
                 doorState.isOpen = true;
                 if (!sliding)
                 {
-                    SoundPlayer.Play3DSound("NewGame/SFX/sfx_wooden_door_open", 1, 2, transform.position, groupName, 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                    SoundPlayer.Play3DSound("NewGame/SFX/sfx_wooden_door_open", 1, 2, transform.position, groupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
                     playAnimation();
                 }
                 else
                 {
-                    SoundPlayer.Play3DSound("NewGame/SFX/sfx_stone_drop", 3, 3, transform.position, "stone_door_locked", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+                    SoundPlayer.Play3DSound("NewGame/SFX/sfx_stone_drop", 3, 3, transform.position, "stone_door_locked", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
                     CR.getInstance().startCoroutine(slideDoor, 0, false);
                 }
 
@@ -251,11 +251,11 @@ public class DoorOpener : MonoBehaviour
 			iTween.MoveTo(rightDoor, iTween.Hash("time", slideTime / 0.66f, "x", -3.3f, "isLocal", true, "easetype", "linear"));
 			if (doorMusicPlayer != null)
 			{
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_stonedoor_last", 1, 1, gameObject.transform.position, "door_last", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_stonedoor_last", 1, 1, gameObject.transform.position, "door_last", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 			}
 			else
 			{
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_tilt", 1, 1, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_tilt", 1, 1, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 			}
 			// This waits 0.07 seconds short of the full move, about 2.02 seconds by default, so
 			// the lock sound lands just before the doors stop.
@@ -263,7 +263,7 @@ public class DoorOpener : MonoBehaviour
 			if (!slammed)
 			{
 				Shake.smaller();
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true);
 			}
 	}
 

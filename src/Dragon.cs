@@ -40,7 +40,7 @@ public class Dragon : MonoBehaviour
 		// Layer 1 lets the bite play over the idle loop on layer 0 instead of replacing it.
 		gameObject.animation["dragon_bite"].layer = 1;
 		
-		SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fapping_loop", 1, 1, gameObject.transform.position, "dragon", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+		SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fapping_loop", 1, 1, gameObject.transform.position, "dragon", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 		
 		CR.getInstance().startCoroutine(new CR.CoroutineMethod(chatterLoop));
 	}
@@ -54,7 +54,7 @@ public class Dragon : MonoBehaviour
 		while (this != null) {
 			yield return new WaitForSeconds(UnityEngine.Random.Range (8f, 12f));
 		
-			SoundPlayer.Play3DSound("NewGame/Enemy/mob_dragon_chatter", 1, 12, gameObject.transform.position, "dragon", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+			SoundPlayer.Play3DSound("NewGame/Enemy/mob_dragon_chatter", 1, 12, gameObject.transform.position, "dragon", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 		}
 	}
 
@@ -65,7 +65,7 @@ public class Dragon : MonoBehaviour
 		// replayed once per loop.
 		float currentAnimationTime = (animation["dragon_idle"].time % animation["dragon_idle"].length);
 		if(currentAnimationTime<lastAnimationTime) {
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fapping_loop", 1, 1, gameObject.transform.position, "dragon", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fapping_loop", 1, 1, gameObject.transform.position, "dragon", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 		}
 		lastAnimationTime = currentAnimationTime;
 		
@@ -162,7 +162,7 @@ public class Dragon : MonoBehaviour
 						
 												
 						if (angle <= 37.5f) {
-							SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fireball", 1, 1, gameObject.transform.position, "dragonball", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+							SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fireball", 1, 1, gameObject.transform.position, "dragonball", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 							
 							gameObject.animation.Play ("dragon_bite");
 	

@@ -129,12 +129,12 @@ public class GameGUI
 			avatarBehaviour.disableAttack = true;
 			
 			// The pitch of the open sound is scaled by the normalized timescale.
-			SoundPlayer.PlayGUISound( "NewGame/GUI/gui_letter_open_stereo", 1, 1, "paper", 0.1f * _TimeManager.getNormalizedTimescale(), 0, 0, 0, 22000, 22000, 0, true, false, true, false, false );
+			SoundPlayer.PlayGUISound( "NewGame/GUI/gui_letter_open_stereo", 1, 1, "paper", 0.1f * _TimeManager.getNormalizedTimescale(), 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, true, false, true, false, false );
 			
 			if ( vocalsPath != null )
 			{
 				SoundPlayer.AutomateVolume( 0.66f, 0.01f, "voiceovers" );
-				currentVoiceover = SoundPlayer.PlayGUISound( "Voice/" + vocalsPath, 1, 1, "voiceovers", 1, 0, 0, 0, 22000, 22000, 0, true, false, true, false, false );
+				currentVoiceover = SoundPlayer.PlayGUISound( "Voice/" + vocalsPath, 1, 1, "voiceovers", 1, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, true, false, true, false, false );
 			}
 			
 			showingLetter = true;
@@ -167,7 +167,7 @@ public class GameGUI
 			SoundPlayer.AutomateVolume( 0, 0.5f, "voiceovers" );
 			CR.getInstance().startCoroutine( new CR.CoroutineMethod( clearCurrentVoiceover ), 0.6f, false );
 			
-			SoundPlayer.PlayGUISound( "NewGame/GUI/gui_letter_close_stereo", 1, 1, "paper", 0, 0, 0, 0, 22000, 22000, 0, true, false, true, false, false );
+			SoundPlayer.PlayGUISound( "NewGame/GUI/gui_letter_close_stereo", 1, 1, "paper", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, true, false, true, false, false );
 			
 			letter.hide();
 			// The asset is removed after hideTime, so letter.hide() has time to animate.

@@ -292,7 +292,7 @@ public class GameInput : MonoBehaviour
 				{
 					Shake.doMatrix(true);
 					Shake.medium();
-					SoundPlayer.Play2DSound("NewGame/SFX/sfx_matrix_in_stereo", 1, 1, "matrix", 0, 0, 0, 0, 22000, 22000, 0.0f, false, false, true, true, true);
+					SoundPlayer.Play2DSound("NewGame/SFX/sfx_matrix_in_stereo", 1, 1, "matrix", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0.0f, false, false, true, true, true);
 					avatar.transform.Find("bumper").GetComponent<CameraBumper>().followHeight = 1;
 					avatar.transform.Find("bumper").GetComponent<CameraBumper>().followDistance = 0.8f;
 					chaseCamera.GetComponent<CC_RadialBlur>().enabled = true;
@@ -302,7 +302,7 @@ public class GameInput : MonoBehaviour
 				else
 				{
 					Shake.doMatrix(false);
-					SoundPlayer.Play2DSound("NewGame/SFX/sfx_matrix_out_stereo", 2, 2, "matrix", 0, 0, 0, 0, 22000, 22000, 0.0f, false, false, true, true, true);
+					SoundPlayer.Play2DSound("NewGame/SFX/sfx_matrix_out_stereo", 2, 2, "matrix", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0.0f, false, false, true, true, true);
 					SoundPlayer.AutomateLowpass(1.0f, 0.0f);
 				}
 			}

@@ -44,7 +44,7 @@ public class KeyDrop : MonoBehaviour {
 			Avatar aavatar = avatar.GetComponent<Avatar> ();
 			collected = true;
 			SoundPlayer.Play3DSound("NewGame/SFX/sfx_key_pickup", 1, 1, this.gameObject.transform.position, "default", 0);
-			SoundPlayer.Play2DSound("NewGame/SFX/sfx_exit_bell", 1, 1, "bell", 0.5, 0, 0, 0, 22000f, 22000f, 0);
+			SoundPlayer.Play2DSound("NewGame/SFX/sfx_exit_bell", 1, 1, "bell", 0.5, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0);
 			MessageScreen.post(Strings.LOOT_KEY, 1, 2, 0.5f, false, 0, false, 1);
 			aavatar.prisonKey = true;
 			Destroy(keyModel);

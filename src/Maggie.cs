@@ -106,34 +106,34 @@ public class Maggie : Interactor
 				if (maggieInteractSound != null) {
 					maggieInteractSound.gameObject.audio.Stop();
 				}
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_imsoglad", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_imsoglad", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 1) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_thedoorleads", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_thedoorleads", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 2) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_ithinkim", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_ithinkim", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 3) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_youhavetogon", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_youhavetogon", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 4) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_tellthem", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_tellthem", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 5) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_ivegottofind", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_ivegottofind", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 6) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_theressomethingback", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_theressomethingback", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 7) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_idontunderstand", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_idontunderstand", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 8) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_theremustbe", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_theremustbe", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			} else if (chatIndex == 9) {
 				maggieInteractSound.gameObject.audio.Stop();
-				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_maybeifi", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+				maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_reunion_maybeifi", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 			}
 			
 			MessageScreen.post( Strings.MAGGIE_LOOP[chatIndex], 1f, 2f, 0, false );
@@ -147,7 +147,7 @@ public class Maggie : Interactor
 	{
 		if (!chatCooldown && !betrayal && maggieMob.hp > 0) {
 			Shake.smaller();
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_metal", 1, 11, gameObject.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_metal", 1, 11, gameObject.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true, false);
 			
 			chatCooldown = true;
 			Invoke ("releaseChatCooldown", 1f);
@@ -194,19 +194,19 @@ public class Maggie : Interactor
 						maggieInteractSound.gameObject.audio.Stop();
 					}
 				
-					maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_touchsword_heyleavethatalone", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+					maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_touchsword_heyleavethatalone", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 				} else if (stealAttempt == 1) {
 					if (maggieInteractSound != null) {
 						maggieInteractSound.gameObject.audio.Stop();
 					}
 				
-					maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_touchsword_donttouchthat", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+					maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_touchsword_donttouchthat", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 				} else if (stealAttempt == 2) {
 					if (maggieInteractSound != null) {
 						maggieInteractSound.gameObject.audio.Stop();
 					}
 				
-					maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_touchsword_imwarningyou", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+					maggieInteractSound = SoundPlayer.Play3DSound("Voice/dia_touchsword_imwarningyou", 1, 1, gameObject.transform.position, "maggie_voice", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 				}
 				
 				
@@ -235,7 +235,7 @@ public class Maggie : Interactor
 			maggieInteractSound.gameObject.audio.Stop();
 		}
 		
-		SoundPlayer.Play3DSound("Voice/dia_ontakingthesword_whywouldyou", 1, 1, gameObject.transform.position, "maggie_voice_2", 0, true, 0f, 0f, 0f, -1f, 22000f, -1f, -1f, 0f, false, false, true, true, true, true,false);
+		SoundPlayer.Play3DSound("Voice/dia_ontakingthesword_whywouldyou", 1, 1, gameObject.transform.position, "maggie_voice_2", 0, true, 0f, 0f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f, 0f, false, false, true, true, true, true,false);
 		
 		MessageScreen.post( Strings.MAGGIE_BETRAYAL[0], 1f, 2f, 0, false);
 		yield return new WaitForSeconds(2f);

@@ -33,7 +33,7 @@ public class MaggieBoss : MonoBehaviour {
 		crystal.transform.Find("gem").gameObject.GetComponent<LightFader>().targetIntensity = 8;
 		gui.game.crystalWhite(8);
 		gui.game.hud.exit(false);
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_ending_fadetowhite_stereo", 1, 1, "default", 0, 0, 0, 0, 22000, 22000, 0f, false, false, true, true, true);
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_ending_fadetowhite_stereo", 1, 1, "default", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, false, false, true, true, true);
 		CR.getInstance().startCoroutine(crystalExplode, 7.75f);
 		// Bitgem slot 10 is marked as collected.
 		PlayerPrefs.SetString("Gem" + 10, MD5.sum(10 + _TinyKeepMain.uuid + "BITGEM_SECRET_PLACEHOLDER"));
@@ -55,7 +55,7 @@ public class MaggieBoss : MonoBehaviour {
 		
 		exitTrigger.transform.position = GameObject.Find("avatar").transform.position;
 		
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_earthquake_trigger", 2, 2, "earthquake", 0, 0, 0, 0, 22000, 22000, 0f, false, false, true, true, true);
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_earthquake_trigger", 2, 2, "earthquake", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, false, false, true, true, true);
 		CR.getInstance().startCoroutine(Shake.skullRumble, 0);
 		yield return null;
 	}
@@ -305,7 +305,7 @@ public class MaggieBoss : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 		
 		// steal the gem.. force the boss appraoch
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_gem_buildupexplode_stereo", 1, 1, "default", 0, 0, 0, 0, 22000, 22000, 0f, false, false, true, true, true);
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_gem_buildupexplode_stereo", 1, 1, "default", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, false, false, true, true, true);
 		gemLight.targetIntensity = 8;
 		gem.speedUp = true;
 		
@@ -387,7 +387,7 @@ public class MaggieBoss : MonoBehaviour {
 		SoundPlayer.Play3DSound("Voice/dia_maggieturn_whatthe", 1, 1, base.gameObject.transform.position, "maggie_voice", 5, true, 0, 0);	
 				
 		// float attack
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_maggie_float_s", 1, 1, "skull_stereo", 1.80f, 0, 0, 0, 22000, 22000, 0f, false, false, true, true, true);
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_maggie_float_s", 1, 1, "skull_stereo", 1.80f, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, false, false, true, true, true);
 		
 		for (int i = 0; i < bones.Length; i++) {
 			GameObject bone = bones[i];
@@ -467,7 +467,7 @@ public class MaggieBoss : MonoBehaviour {
 			explosionParticles.GetComponent<ParticleSystem>().Play();
 		}
 		
-		SoundPlayer.Play2DSound("NewGame/SFX/sfx_skull_boom_s_r", 2, 2, "skull_boom", 0, 0, 0, 0, 22000, 22000, 0f, false, false, true, true, true);				
+		SoundPlayer.Play2DSound("NewGame/SFX/sfx_skull_boom_s_r", 2, 2, "skull_boom", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, false, false, true, true, true);				
 	
 		// rumble
 		CR.getInstance().startCoroutine(Shake.bumpy2, 0);
@@ -803,7 +803,7 @@ public class MaggieBoss : MonoBehaviour {
 		// scene without the fire phase.
 		if (mob.hp > 0) {
 			Shake.big();
-			SoundPlayer.Play2DSound("NewGame/SFX/sfx_skull_boom_s_r", 2, 2, "skull_boom", 0, 0, 0, 0, 22000, 22000, 0f, false, false, true, true, true);				
+			SoundPlayer.Play2DSound("NewGame/SFX/sfx_skull_boom_s_r", 2, 2, "skull_boom", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, false, false, true, true, true);				
 			for (int i = 1; i <= 3; i++) {
 				GameObject dirtParticles = Prefabs.getInstance().fetch("_TinyKeep/Prefabs/Particles/bone_explosion_" + i);
 				dirtParticles.transform.parent = base.gameObject.transform.parent;

@@ -568,7 +568,7 @@ public class MobBehaviourController : MonoBehaviour
             movement.isSneaking = false;
             movement.isSprinting = false;
             combat.block();
-			SoundPlayer.Play3DSound("NewGame/Player/player_shield_up_cloth", 1, 1, gameObject.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, maxDistance, 0f, false, false);
+			SoundPlayer.Play3DSound("NewGame/Player/player_shield_up_cloth", 1, 1, gameObject.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, maxDistance, 0f, false, false);
 		}
 	}
 	
@@ -578,7 +578,7 @@ public class MobBehaviourController : MonoBehaviour
 		{
 			movement.isBlocking = false;
 			combat.unblock();
-			SoundPlayer.Play3DSound("NewGame/Player/player_shield_down_cloth", 1, 1, gameObject.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, maxDistance, 0f, false, false);
+			SoundPlayer.Play3DSound("NewGame/Player/player_shield_down_cloth", 1, 1, gameObject.transform.position, "default", 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, maxDistance, 0f, false, false);
 		}
 	}
 	
@@ -1061,11 +1061,11 @@ public class MobBehaviourController : MonoBehaviour
 					dead = true;
 					if (type != "none")
 					{
-						SoundPlayer.Play3DSound(deathSound, 1, numDeathSounds, gameObject.transform.position, deathGroupName, 0, true, -1, -1, 0, -1, 22000, -1, maxDistance, 0, false, false);
+						SoundPlayer.Play3DSound(deathSound, 1, numDeathSounds, gameObject.transform.position, deathGroupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, maxDistance, 0, false, false);
 					}
 					if (deathCry.Trim().Length > 0)
 					{
-						SoundPlayer.Play3DSound(deathCry, 1, numDeathCries, gameObject.transform.position, deathCryGroupName, 0, true, -1f, -1f, 0f, -1f, 22000f, -1f, maxDistance, 0, false, false);
+						SoundPlayer.Play3DSound(deathCry, 1, numDeathCries, gameObject.transform.position, deathCryGroupName, 0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, maxDistance, 0, false, false);
 					}
 					combat.cancel();
 					mob.activated = false;

@@ -34,7 +34,7 @@ public class MobChatterController : MonoBehaviour
 				if (mob.hp > 0)
 				{
 					SoundPlayer.Play3DSound(path, lower, upper, gameObject.transform.position, groupName, 0.0, true, -1f, -1f, 0f, -1f, 
-						22000f, -1f, behaviour.maxDistance);
+						SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 				}
 			}
 			yield return new WaitForSeconds(Random.Range(frequencyLow, frequencyHigh));

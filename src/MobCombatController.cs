@@ -151,7 +151,7 @@ public class MobCombatController : MonoBehaviour
 			spellParticles.Play();
 			
 			SoundPlayer.Play3DSound("NewGame/Enemy/mob_skl_mage_buildup", 2, 2, gameObject.transform.position, "skeleton_mage_spells", 0.0, true, -1f, -1f, 0f, -1f, 
-				22000f, -1f, behaviour.maxDistance);
+				SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 		}
 	}
 	
@@ -180,7 +180,7 @@ public class MobCombatController : MonoBehaviour
 			
 			// Sound
 			SoundPlayer.Play3DSound("NewGame/Enemy/mob_skl_mage_heal", 1, 1, gameObject.transform.position, "default", 0.0, true, -1f, -1f, 0f, -1f, 
-				22000f, -1f, behaviour.maxDistance);
+				SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 		}
 	}
 	
@@ -208,11 +208,11 @@ public class MobCombatController : MonoBehaviour
 			
 			// Sound 1
 			SoundPlayer.Play3DSound("NewGame/Enemy/mob_dmn_exploder_buildup", 1, 1, gameObject.transform.position, "default", 0.0, true, -1f, -1f, 0f, -1f, 
-				22000f, -1f, behaviour.maxDistance);
+				SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 			
 			// Sound 2
 			SoundPlayer.Play3DSound("NewGame/Enemy/mob_dmn_exploder_death", 1, 4, gameObject.transform.position, "demon_voices", 0.0, true, -1f, -1f, 0f, -1f, 
-				22000f, -1f, behaviour.maxDistance);
+				SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 		
 			GetComponent<DemonDeathFader>().lightUp();
 			
@@ -285,7 +285,7 @@ public class MobCombatController : MonoBehaviour
 			explosionParticles.Play();
 			
 			SoundPlayer.Play3DSound("NewGame/Enemy/mob_dmn_exploder_explode", 1, 1, gameObject.transform.position, "explosion", 0.0, true, -1f, -1f, 0f, -1f, 
-				22000f, -1f, 15f);
+				SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, 15f);
 					
 			// Set before the fatal self-hit, so the death handling can see the mob exploded.
 			mob.exploded = true;
@@ -467,7 +467,7 @@ public class MobCombatController : MonoBehaviour
 			}
 			
 			drawBowSound = SoundPlayer.Play3DSound("NewGame/Combat/cmbt_bow_draw", 1, 3, gameObject.transform.position, "default", 
-			    0.0, true, -1f, -1f, 0f, -1f, 22000f, -1f, behaviour.maxDistance);
+			    0.0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 		}
 		
 		yield return null;
@@ -538,7 +538,7 @@ public class MobCombatController : MonoBehaviour
 				}
 				
 				SoundPlayer.Play3DSound("NewGame/Combat/cmbt_bow_release", 1, 3, gameObject.transform.position, "default", 0.0, true, -1f, -1f, 0f, -1f, 
-					22000f, -1f, behaviour.maxDistance);
+					SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 				
 				CR.getInstance().startCoroutine(stopShooting, 0f, false);			
 			}
@@ -579,7 +579,7 @@ public class MobCombatController : MonoBehaviour
 			homer.collider.isTrigger = false;
 			
 			SoundPlayer.Play3DSound("NewGame/Enemy/mob_skl_mage_fire", 2, 2, gameObject.transform.position, "skeleton_mage_spells", 0.0, true, -1f, -1f, 0f, -1f, 
-				22000f, -1f, behaviour.maxDistance);
+				SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 		
 			spellParticles.Stop();
 		}
@@ -638,18 +638,18 @@ public class MobCombatController : MonoBehaviour
 			SoundPlayer.Play3DSound(swingName, swingLower, swingUpper, gameObject.transform.position, 
 				swordComponent.groupName, 
 				swingDelay, 
-				true, -1f, -1f, 0f, -1f, 22000f, -1f, behaviour.maxDistance);
+				true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 			
 			if(behaviour.bladeOfFire == true)
 			{
 				SoundPlayer.Play3DSound("NewGame/Player/player_sword_fire", 1, 4, gameObject.transform.position, "default", 0.0,
-					true, -1f, -1f, 0f, -1f, 22000f, -1f, behaviour.maxDistance);
+					true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 			}
 			
 			if(hasGodSword == true)
 			{
 				SoundPlayer.Play3DSound("NewGame/Player/player_sword_light", 1, 4, gameObject.transform.position, "default", 0.0,
-					true, -1f, -1f, 0f, -1f, 22000f, -1f, behaviour.maxDistance);
+					true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, behaviour.maxDistance);
 			}	        
 			
 			CR.getInstance().startCoroutine(instantAttack, 

@@ -84,7 +84,7 @@ public class MobJumpController : MonoBehaviour
 			for (int i = 0; i < 2; i++)
 			{			
 			    SoundPlayer.Play3DSound(sound.footstepRunSoundsPrefix, 1, sound.numFootstepSounds, gameObject.transform.position, 
-				    "default", 0.0, true, -1f, -1f, 0f, -1f, 22000f, -1f, -1f);
+				    "default", 0.0, true, -1f, -1f, 0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, -1f);
 			}
 		}
 	}

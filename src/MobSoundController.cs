@@ -99,10 +99,10 @@ public class MobSoundController : MonoBehaviour {
 
             if (!movement.isSprinting) {
                 // A maxDistance of -1 means the behaviour controller's distance is used.
-                SoundPlayer.Play3DSound(footstepSoundsPrefix, 1, numFootstepSounds, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, 22000, -1, maxDistance != -1 ? maxDistance : behaviour.maxDistance, 0, false, false, true, true, true, true, false);
+                SoundPlayer.Play3DSound(footstepSoundsPrefix, 1, numFootstepSounds, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, maxDistance != -1 ? maxDistance : behaviour.maxDistance, 0, false, false, true, true, true, true, false);
             }
             else if (movement.isSprinting) {
-                SoundPlayer.Play3DSound(footstepRunSoundsPrefix, 1, numFootstepSounds, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, 22000, -1, maxDistance != -1 ? maxDistance : behaviour.maxDistance, 0, false, false, true, true, true, true, false);
+                SoundPlayer.Play3DSound(footstepRunSoundsPrefix, 1, numFootstepSounds, gameObject.transform.position, groupName, 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, maxDistance != -1 ? maxDistance : behaviour.maxDistance, 0, false, false, true, true, true, true, false);
             }
 
             if (shake) {

@@ -9,7 +9,7 @@ public class OneShotBody : MonoBehaviour {
 		// otherwise the collision falls through to the layer-12 check below.
 		if (collision.collider.attachedRigidbody != null && collision.collider.attachedRigidbody.gameObject.tag == "Player" && transform.Find("coin") != null && transform.Find("coin").GetComponent<CoinDrop>() != null) {
 			if (gameObject.name.Contains("coin")) {
-				SoundPlayer.Play3DSound("NewGame/SFX/sfx_coins_pickup", 1, 9, gameObject.transform.position, "default", 0, true, -1, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+				SoundPlayer.Play3DSound("NewGame/SFX/sfx_coins_pickup", 1, 9, gameObject.transform.position, "default", 0, true, -1, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 				
 				collision.collider.attachedRigidbody.gameObject.GetComponent<MobBehaviourController>().getCoin(transform.Find("coin").GetComponent<CoinDrop>().coinValue);
 				Destroy(gameObject);

@@ -52,7 +52,7 @@ public class Pedestal : Interactor {
 	}
 	
 	IEnumerator shine() {
-		SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_s", 1, 1, "shrine", 0, -1, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+		SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_s", 1, 1, "shrine", 0, -1, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 		
 		liquidLight.targetIntensity = 8f;
 		
@@ -73,8 +73,8 @@ public class Pedestal : Interactor {
 		yield return new WaitForSeconds(2);
 	
 		dragon.animation.CrossFade("dragon_idle");
-		SoundPlayer.Play3DSound("NewGame/Enemy/mob_dragon_escape", 1, 2, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
-		SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fapping_loop", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound("NewGame/Enemy/mob_dragon_escape", 1, 2, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound("NewGame/SFX/sfx_dragon_fapping_loop", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		yield return new WaitForSeconds(0.5f);
 		
 		iTween.MoveBy(dragon, iTween.Hash("amount", (Vector3.up * 7.5f + dragon.transform.forward * -10f).normalized*10, "time", 3f, "easetype", "easeInCubic", "delay", 0f));

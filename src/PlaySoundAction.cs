@@ -14,7 +14,7 @@ public class PlaySoundAction : Node {
 	public override int run(Blackboard blackboard) {
 		// The sound is placed at this node's own object, and the behaviour's maxDistance is passed
 		// through.
-		SoundPlayer.Play3DSound(soundPath, lower, upper, base.gameObject.transform.position, groupName, delay, true, -1f, -1f, 0.0f, -1f, 22000f, -1f, blackboard.behaviour.maxDistance, 0.0f, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound(soundPath, lower, upper, base.gameObject.transform.position, groupName, delay, true, -1f, -1f, 0.0f, -1f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1f, blackboard.behaviour.maxDistance, 0.0f, false, false, true, true, true, true, false);
 
 		return 1;
 	}

@@ -53,8 +53,8 @@ public class RotatingSpikes : MonoBehaviour {
 			Destroy(left.rigidbody);
 			Destroy(right.rigidbody);
 			
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_spiketrap_wheel_break", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
-			SoundPlayer.Play3DSound("NewGame/SFX/sfx_spiketrap_wheel_slowdown", 2, 2, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_spiketrap_wheel_break", 1, 1, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound("NewGame/SFX/sfx_spiketrap_wheel_slowdown", 2, 2, gameObject.transform.position, "default", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		}
 	}
 	

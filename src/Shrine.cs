@@ -169,7 +169,7 @@ public class Shrine : Interactor {
 		// If no buffs available
 		
 		if (tierBuffs[availableTier].Count <= 0) {
-			SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_nomoney_stereo", 1, 2, "shrine_error", 0, -1, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+			SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_nomoney_stereo", 1, 2, "shrine_error", 0, -1, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 
 			MessageScreen.post(Strings.SHRINE_EMPTY, 1, 2, 0, false, 0, false, 1);
 			yield return new WaitForSeconds(2);
@@ -199,7 +199,7 @@ public class Shrine : Interactor {
 			
 			yield return new WaitForSeconds(1);
 			
-			SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_s", 1, 1, "shrine", 0, -1, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+			SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_s", 1, 1, "shrine", 0, -1, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 			fader.targetIntensity = 8f;
 			
 			yield return new WaitForSeconds(1);
@@ -235,12 +235,12 @@ public class Shrine : Interactor {
 			// apply its effect
 			avatar.GetComponent<MobBehaviourController>().activateBuff(buff);
 			
-			SoundPlayer.Play3DSound ("NewGame/Player/player_buff", 2, 2, avatar.transform.position, "default", 0, true, 0, 0, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound ("NewGame/Player/player_buff", 2, 2, avatar.transform.position, "default", 0, true, 0, 0, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 			
 			
 			yield return new WaitForSeconds(2);
 		} else {
-			SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_nomoney_stereo", 1, 2, "shrine_error", 0, -1, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+			SoundPlayer.Play2DSound ("NewGame/SFX/sfx_shrine_nomoney_stereo", 1, 2, "shrine_error", 0, -1, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 			
 			MessageScreen.post("[W] " + availableTier + Strings.SHRINE_ERROR, 1, 2, 0, false, 0, false, 1);
 			

@@ -87,7 +87,7 @@ public class SkullInteractor : Interactor {
 			
 			CR.getInstance().startCoroutine(new CR.CoroutineMethod(killLevelMusic), 6f, false);
 			
-			SoundPlayer.Play3DSound ("NewGame/SFX/sfx_skull_tilt", 1, 1, gameObject.transform.position, "skull", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+			SoundPlayer.Play3DSound ("NewGame/SFX/sfx_skull_tilt", 1, 1, gameObject.transform.position, "skull", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 		}
 		
 	}
@@ -137,7 +137,7 @@ public class SkullInteractor : Interactor {
 	
 	IEnumerator skullRotateShake() {
 		Shake.small();
-		SoundPlayer.Play3DSound ("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, "skull", 0, true, -1, -1, 0, -1, 22000, -1, -1, 0, false, false, true, true, true, true, false);
+		SoundPlayer.Play3DSound ("NewGame/SFX/sfx_skull_lock", 1, 1, gameObject.transform.position, "skull", 0, true, -1, -1, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, -1, 0, false, false, true, true, true, true, false);
 
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 6f, "onupdate", "updateGlowRange", "time", 5f, "delay", 1.33f + 0.07f, "easetype", "linear"));
 		CR.getInstance().startCoroutine(new CR.CoroutineMethod(finalExplodeSkull), 10.75f * Time.timeScale, false);
@@ -162,7 +162,7 @@ public class SkullInteractor : Interactor {
 	}
 	
 	IEnumerator skullRumbleSound() {
-		SoundPlayer.Play2DSound ("NewGame/SFX/sfx_skull_rumble_s_r", 1, 1, "skull_stereo", 0, 0, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+		SoundPlayer.Play2DSound ("NewGame/SFX/sfx_skull_rumble_s_r", 1, 1, "skull_stereo", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 		
 		yield return null;
 	}
@@ -171,7 +171,7 @@ public class SkullInteractor : Interactor {
 		Shake.big();
 		
 		rays.Stop();
-		SoundPlayer.Play2DSound ("NewGame/SFX/sfx_skull_boom_s_r", 2, 2, "skull_boom", 0, 0, 0, 0, 22000, 22000, 0, false, false, true, true, true);
+		SoundPlayer.Play2DSound ("NewGame/SFX/sfx_skull_boom_s_r", 2, 2, "skull_boom", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0, false, false, true, true, true);
 		
 		iTween.ValueTo(gameObject, iTween.Hash("from", 6f, "to", 0f, "onupdate", "updateGlowRange", "time", 0.5f));
 		

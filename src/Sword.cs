@@ -92,7 +92,7 @@ public class Sword : MonoBehaviour {
 				Shake.medium();
 				if (!spawnedParticles) {
 					spawnedParticles = true;
-					SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_crash", 1, 3, this.gameObject.transform.position, "crash", 0, true, -1f, -1f, 0, -1, 22000, -1, owner.GetComponent<MobBehaviourController>().maxDistance, 0, false, false, true, true, true, true, false);
+					SoundPlayer.Play3DSound("NewGame/SFX/sfx_furniture_crash", 1, 3, this.gameObject.transform.position, "crash", 0, true, -1f, -1f, 0, -1, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, -1, owner.GetComponent<MobBehaviourController>().maxDistance, 0, false, false, true, true, true, true, false);
 				}
 			}
 
@@ -263,7 +263,7 @@ public class Sword : MonoBehaviour {
 							SoundPlayer.Play3DSound("NewGame/SFX/sfx_gem_impact", 1, 3, this.gameObject.transform.position, "default", 0, true);
 							if (boss.GetComponent<MaggieBoss>().hitCrystal == 3) {
 								boss.GetComponent<MaggieBoss>().breakCrystal();
-								SoundPlayer.Play2DSound("NewGame/SFX/sfx_earthquake_trigger", 2, 2, "earthquake", 0, 0, 0, 0, 22000, 22000);
+								SoundPlayer.Play2DSound("NewGame/SFX/sfx_earthquake_trigger", 2, 2, "earthquake", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ);
 								CR.getInstance().startCoroutine(Shake.skullRumble);
 								boss.GetComponent<MaggieBoss>().destroyCrystal = false;
 							}

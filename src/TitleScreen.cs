@@ -288,7 +288,7 @@ public class TitleScreen
 	public void skipIntroHandler (CEvent e)
 	{
 		GameObject.Find("+Main").GetComponent<_DemoManager>().resetOnIdle = true;
-		SoundPlayer.PlayGUISound ("NewGame/GUI/gui_front_enter_stereo", 1, 1, "gui", 0.0, 0f, 0.0f, 0f, 22000f, 22000f, 0f, true, false, true, false, false);
+		SoundPlayer.PlayGUISound ("NewGame/GUI/gui_front_enter_stereo", 1, 1, "gui", 0.0, 0f, 0.0f, 0f, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0f, true, false, true, false, false);
 		
 		float appearDelay = 0.5f;
 		isIntro = false;

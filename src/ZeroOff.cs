@@ -23,7 +23,7 @@ public class ZeroOff : MonoBehaviour
 			// Leaving the zone muffles the zero track and opens up the skeleton band at full
 			// volume.
 			zero.cutoffFrequency = 200f;
-			skel.cutoffFrequency = 22000f;
+			skel.cutoffFrequency = SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ;
 			skel.gameObject.audio.volume = 1f;
 			SoundPlayer.AutomateLowpass(1.0f, 1.0f, "orc_voices");
 		}

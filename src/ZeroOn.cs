@@ -22,7 +22,7 @@ public class ZeroOn : MonoBehaviour
 		{
 			// The reverse of ZeroOff: zero plays clear while the skeleton band is muffled and at
 			// half volume.
-			zero.cutoffFrequency = 22000f;
+			zero.cutoffFrequency = SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ;
 			skel.cutoffFrequency = 200f;
 			skel.gameObject.audio.volume = 0.5f;
 			SoundPlayer.AutomateLowpass(.001f, 1.0f, "orc_voices");

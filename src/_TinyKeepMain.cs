@@ -507,13 +507,13 @@ public class _TinyKeepMain : MonoBehaviour {
 		gui.togglePause(paused);
 		
 		if(paused){
-			SoundPlayer.PlayGUISound("NewGame/GUI/gui_pause_stereo", 1, 1, "gui2", 0, 0, 0, 0, 22000, 22000, 0);
+			SoundPlayer.PlayGUISound("NewGame/GUI/gui_pause_stereo", 1, 1, "gui2", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0);
 			SoundPlayer.AutomateVolume(0.8f, 0.2f);
 			SoundPlayer.AutomateLowpass(0.02f, 0.2f);
 			SoundPlayer.AutomateLowpass(0, 0.1f, "ambience_bed");
 		}else{
 			Shake.isMatrix = false;
-			SoundPlayer.PlayGUISound("NewGame/GUI/gui_unpause_stereo", 1, 1, "gui2", 0, 0, 0, 0, 22000, 22000, 0);		
+			SoundPlayer.PlayGUISound("NewGame/GUI/gui_unpause_stereo", 1, 1, "gui2", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0);		
 			SoundPlayer.AutomateVolume(1, 0.2f);
 			SoundPlayer.AutomateLowpass(1, 0.2f);
 			SoundPlayer.AutomateLowpass(1, 0.1f, "ambience_bed");
