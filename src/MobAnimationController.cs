@@ -230,7 +230,7 @@ public class MobAnimationController : MonoBehaviour {
 				else
 					runForward();
 				}
-			else if(movement.verticalSpeed < -0.1f) {
+			else if(movement.verticalSpeed < -MIN_SPEED_FOR_ANIMATION) {
 				// Attack animations
 				if(!combat.isMovingAttackState) {
 					addUpperBodyMixing();
@@ -256,7 +256,7 @@ public class MobAnimationController : MonoBehaviour {
 				else
 					strafeRight();
 				}
-			else if(movement.horizontalSpeed < -0.1f) {
+			else if(movement.horizontalSpeed < -MIN_SPEED_FOR_ANIMATION) {
 				// Attack animations
 				if(!combat.isMovingAttackState) {
 					addUpperBodyMixing();

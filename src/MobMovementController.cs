@@ -74,7 +74,7 @@ public class MobMovementController : MonoBehaviour {
 
                 // Sprinting while sneaking gives 2 * 0.5 * 1.5 = 1.5, and blocking at 0.4 on top
                 // of that gives 0.6.
-                var maxSpeed = 2 * (isSneaking ? SNEAK_MULTIPLIER : WALK_MULTIPLIER) * (isSprinting ? SPRINT_MULTIPLIER : WALK_MULTIPLIER) * (isBlocking ? blockMultiplier : 1)*(maxSpeedMultiplier);
+                var maxSpeed = MAX_WALK_SPEED * (isSneaking ? SNEAK_MULTIPLIER : WALK_MULTIPLIER) * (isSprinting ? SPRINT_MULTIPLIER : WALK_MULTIPLIER) * (isBlocking ? blockMultiplier : 1)*(maxSpeedMultiplier);
                 var walkForceUsed = walkForce * (isSneaking ? SNEAK_MULTIPLIER : WALK_MULTIPLIER) * (isSprinting ? SPRINT_MULTIPLIER : WALK_MULTIPLIER) * (isBlocking ? blockMultiplier : 1);
 
                 if (!isKnockback) {

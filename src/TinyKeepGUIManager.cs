@@ -100,17 +100,17 @@ public class TinyKeepGUIManager : MonoBehaviour {
         game.toggleGuide(false);
         game.disablePauseScreen();
         // Slow deaths scale every delay by 0.3: exit after 0.6 s instead of 2 s.
-        CR.getInstance().startCoroutine(game.exit, 2f*(slow?.3f:1f));
+        CR.getInstance().startCoroutine(game.exit, 2f*(slow?Timing.SLOMO:1f));
         game.die(slow, timeTaken);
 
         if(!dead)
         {
             // Waits 9 s, or 12 s when a time was recorded; slow gives 2.7 s or 3.6 s.
-            CR.getInstance().startCoroutine(restartFromDeath, (9 + (timeTaken > 0 ? 3 : 0))*(slow?.3f:1f));
+            CR.getInstance().startCoroutine(restartFromDeath, (9 + (timeTaken > 0 ? 3 : 0))*(slow?Timing.SLOMO:1f));
         }
         else
         {
-            CR.getInstance().startCoroutine(showDeathMenu, (9 + (timeTaken > 0 ? 3 : 0))*(slow?.3f:1f));
+            CR.getInstance().startCoroutine(showDeathMenu, (9 + (timeTaken > 0 ? 3 : 0))*(slow?Timing.SLOMO:1f));
         }
     }
 

@@ -60,7 +60,7 @@ public class TitleScreenMenuSubtitle
     if ( this.asset.alpha == 0 ) CR.getInstance().startCoroutine( this.show, delay + 0.1f, false );
   }
 
-  public float hideText( float duration = 0.5f )
+  public float hideText( float duration = PARCHMENT_ANIMATE_DURATION )
   {
     // Animate the text fields out first
     Tween.to( this.boldCopy, duration, new object[] { "alpha", 0f } );
@@ -74,7 +74,7 @@ public class TitleScreenMenuSubtitle
 
   public void hide()
   {
-    float hideDuration = hideText( 0.5f );
+    float hideDuration = hideText( PARCHMENT_ANIMATE_DURATION );
 
     Tween.to( this.asset, 0f, new object[] { "delay", 0.2f + hideDuration, "alpha", 0f } );
   }

@@ -508,13 +508,13 @@ public class _TinyKeepMain : MonoBehaviour {
 		
 		if(paused){
 			SoundPlayer.PlayGUISound("NewGame/GUI/gui_pause_stereo", 1, 1, "gui2", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0);
-			SoundPlayer.AutomateVolume(0.8f, 0.2f);
+			SoundPlayer.AutomateVolume(Volumes.DUCK_MASTER, 0.2f);
 			SoundPlayer.AutomateLowpass(0.02f, 0.2f);
 			SoundPlayer.AutomateLowpass(0, 0.1f, "ambience_bed");
 		}else{
 			Shake.isMatrix = false;
 			SoundPlayer.PlayGUISound("NewGame/GUI/gui_unpause_stereo", 1, 1, "gui2", 0, 0, 0, 0, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, SoundPlayer.MAX_LOWPASS_CUTOFF_FREQ, 0);		
-			SoundPlayer.AutomateVolume(1, 0.2f);
+			SoundPlayer.AutomateVolume(Volumes.MASTER, 0.2f);
 			SoundPlayer.AutomateLowpass(1, 0.2f);
 			SoundPlayer.AutomateLowpass(1, 0.1f, "ambience_bed");
 		}
