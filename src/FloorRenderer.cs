@@ -79,37 +79,37 @@ public class FloorRenderer {
 						// the grid edge would throw here.
 						temp = world.grid[(int)worldCell.position.x     + "," + ((int)(worldCell.position.y - 1))];
 						if (temp.coreCorridor) {
-							placeFloorDivider(   0f, x, y);
+							placeFloorDivider(Angles.NORTH_DIVIDER_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x - 1)) + "," + (int)worldCell.position.y    ];
 							// A hub goes at a corner where the divider meets another core side, or
 							// where the diagonal is not core and the divider ends.
-							if (temp.coreCorridor) placeFloorDividerHub(270f, x, y);
+							if (temp.coreCorridor) placeFloorDividerHub(Angles.TOP_LEFT_DIVIDER_HUB_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x - 1)) + "," + ((int)(worldCell.position.y - 1))];
-							if (!temp.coreCorridor) placeFloorDividerHub(270f, x, y);
+							if (!temp.coreCorridor) placeFloorDividerHub(Angles.TOP_LEFT_DIVIDER_HUB_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x + 1)) + "," + (int)worldCell.position.y    ];
-							if (temp.coreCorridor) placeFloorDividerHub(  0f, x, y);
+							if (temp.coreCorridor) placeFloorDividerHub(Angles.TOP_RIGHT_DIVIDER_HUB_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x + 1)) + "," + ((int)(worldCell.position.y - 1))];
-							if (!temp.coreCorridor) placeFloorDividerHub(  0f, x, y);
+							if (!temp.coreCorridor) placeFloorDividerHub(Angles.TOP_RIGHT_DIVIDER_HUB_ANGLE, x, y);
 						}
 
 						temp = world.grid[(int)worldCell.position.x     + "," + ((int)(worldCell.position.y + 1))];
 						if (temp.coreCorridor) {
-							placeFloorDivider( 180f, x, y);
+							placeFloorDivider(Angles.SOUTH_DIVIDER_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x - 1)) + "," + (int)worldCell.position.y    ];
-							if (temp.coreCorridor) placeFloorDividerHub(180f, x, y);
+							if (temp.coreCorridor) placeFloorDividerHub(Angles.BOTTOM_LEFT_DIVIDER_HUB_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x - 1)) + "," + ((int)(worldCell.position.y + 1))];
-							if (!temp.coreCorridor) placeFloorDividerHub(180f, x, y);
+							if (!temp.coreCorridor) placeFloorDividerHub(Angles.BOTTOM_LEFT_DIVIDER_HUB_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x + 1)) + "," + (int)worldCell.position.y    ];
-							if (temp.coreCorridor) placeFloorDividerHub( 90f, x, y);
+							if (temp.coreCorridor) placeFloorDividerHub(Angles.BOTTOM_RIGHT_DIVIDER_HUB_ANGLE, x, y);
 							temp = world.grid[((int)(worldCell.position.x + 1)) + "," + ((int)(worldCell.position.y + 1))];
-							if (!temp.coreCorridor) placeFloorDividerHub( 90f, x, y);
+							if (!temp.coreCorridor) placeFloorDividerHub(Angles.BOTTOM_RIGHT_DIVIDER_HUB_ANGLE, x, y);
 						}
 
 						temp = world.grid[((int)(worldCell.position.x + 1)) + "," + (int)worldCell.position.y    ];
-						if (temp.coreCorridor) placeFloorDivider(  90f, x, y);
+						if (temp.coreCorridor) placeFloorDivider(Angles.EAST_DIVIDER_ANGLE, x, y);
 
 						temp = world.grid[((int)(worldCell.position.x - 1)) + "," + (int)worldCell.position.y    ];
-						if (temp.coreCorridor) placeFloorDivider( 270f, x, y);
+						if (temp.coreCorridor) placeFloorDivider(Angles.WEST_DIVIDER_ANGLE, x, y);
 
 					}
 
