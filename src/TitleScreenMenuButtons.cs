@@ -29,11 +29,11 @@ public class TitleScreenMenuButtons
     this.asset = asset;
 
     // Hook up the menu buttons
-    this.button1 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button1" ), "red",  289, 54, Strings.TITLE_SCREEN_BUTTON_1, -14, null );
-    this.button2 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button2" ), "grey", 289, 54, Strings.TITLE_SCREEN_BUTTON_2, -13, null );
-    this.button3 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button3" ), "grey", 289, 54, Strings.TITLE_SCREEN_BUTTON_3, -13, null );
-    this.button4 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button4" ), "grey", 289, 54, Strings.TITLE_SCREEN_BUTTON_4, -12, null );
-    this.button5 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button5" ), "red",  289, 54, Strings.TITLE_SCREEN_BUTTON_5, -12, null );
+    this.button1 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button1" ), "red",  TinyKeepButton.DEFAULT_BUTTON_WIDTH, TinyKeepButton.DEFAULT_BUTTON_HEIGHT, Strings.TITLE_SCREEN_BUTTON_1, -14, null );
+    this.button2 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button2" ), "grey", TinyKeepButton.DEFAULT_BUTTON_WIDTH, TinyKeepButton.DEFAULT_BUTTON_HEIGHT, Strings.TITLE_SCREEN_BUTTON_2, -13, null );
+    this.button3 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button3" ), "grey", TinyKeepButton.DEFAULT_BUTTON_WIDTH, TinyKeepButton.DEFAULT_BUTTON_HEIGHT, Strings.TITLE_SCREEN_BUTTON_3, -13, null );
+    this.button4 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button4" ), "grey", TinyKeepButton.DEFAULT_BUTTON_WIDTH, TinyKeepButton.DEFAULT_BUTTON_HEIGHT, Strings.TITLE_SCREEN_BUTTON_4, -12, null );
+    this.button5 = new TinyKeepButton( asset.getChildByName<MovieClip>( "button5" ), "red",  TinyKeepButton.DEFAULT_BUTTON_WIDTH, TinyKeepButton.DEFAULT_BUTTON_HEIGHT, Strings.TITLE_SCREEN_BUTTON_5, -12, null );
 
     // Custom sounds for specific menu buttons
     this.button1.soundPath = "gui_front_start_stereo";
