@@ -45,8 +45,8 @@ public class TextInputBox {
 	}
 
 	/// <summary>
-	/// Polled each frame on mobile only. The typed text is copied back once, when the keyboard
-	/// closes with done, and the field is shown again.
+	/// Polled each frame on mobile only. When the keyboard closes the field is shown again; the
+	/// typed text is copied back only if it closed with done.
 	/// </summary>
 	void enterFrameHandler(CEvent e) {
 		if (this.keyboard != null) {
@@ -55,9 +55,9 @@ public class TextInputBox {
 			} else {
 				if (this.keyboard.done) {
 					this.textInput.text = this.keyboard.text;
-					this.textInput.visible = true;
-					this.keyboard = null;
 				}
+				this.textInput.visible = true;
+				this.keyboard = null;
 			}
 		}
 	}
