@@ -3,8 +3,8 @@ using System.Collections;
 using pumpkin.display;
 
 /// <summary>
-/// Pedestal that frees the god sword for 10 gems; once freed, the saved flag removes the pedestal
-/// in every later session.
+/// Pedestal that frees the god sword once all 10 gems are collected (the gems are kept, not
+/// spent); once freed, the saved flag removes the pedestal in every later session.
 /// </summary>
 public class SwordPedestal : Interactor 
 {
